@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using DG.Tweening;
+using Assets.Scripts.UI;
 
 /// <summary>
 /// Switch that flips between an on and an off face, either on click or when the pointer drags past

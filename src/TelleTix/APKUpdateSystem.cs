@@ -2,7 +2,6 @@ using System;
 using ABSystem;
 using Assets.Common;
 using Object = UnityEngine.Object;
-using UnityEngine.Networking;
 
 namespace TelleTix
 {

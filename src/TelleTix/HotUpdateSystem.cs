@@ -3,7 +3,6 @@ using System.IO;
 using ABSystem;
 using Assets.Common;
 using Object = UnityEngine.Object;
-using UnityEngine.Networking;
 
 namespace TelleTix
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using ABSystem;
 using Assets.Common;
-using UnityEngine.Networking;
 
 namespace TelleTix
 {

@@ -1,5 +1,4 @@
 using System.ComponentModel.Design;
-using Assets.Scripts.UI.Base;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,0 +1,18 @@
+using LuaInterface;
+
+/// <summary>
+/// Registers the C# classes that Lua scripts call.
+/// </summary>
+public static class LuaBinder
+{
+    public static void Bind(LuaState L)
+    {
+        L.BeginModule(null);
+        ResourceManagerWrap.Register(L);
+        DoTweenPathLuaUtilWrap.Register(L);
+        L.BeginModule("SuperSpine");
+        SuperSpine_SpineOperateWrap.Register(L);
+        L.EndModule();
+        L.EndModule();
+    }
+}
