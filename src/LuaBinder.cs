@@ -10,6 +10,12 @@ public static class LuaBinder
         L.BeginModule(null);
         ResourceManagerWrap.Register(L);
         DoTweenPathLuaUtilWrap.Register(L);
+        MainWrap.Register(L);
+        L.BeginModule("TelleTix");
+        TelleTix_APKUpdateSystemWrap.Register(L);
+        TelleTix_ReleaseFileSystemWrap.Register(L);
+        TelleTix_HotUpdateSystemWrap.Register(L);
+        L.EndModule();
         L.BeginModule("SuperSpine");
         SuperSpine_SpineOperateWrap.Register(L);
         L.EndModule();

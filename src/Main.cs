@@ -94,6 +94,15 @@ public class Main : MonoBehaviour {
         return result;
     }
 
+    /// <summary>
+    /// Enters MainState from the next Scheduler update, outside the Lua call that asks for it,
+    /// because MainState closes the Lua state.
+    /// </summary>
+    public void EnterMainState()
+    {
+        Scheduler.Instance.AddTimer(0, false, ChangeState<MainState>);
+    }
+
     public void Update()
     {
         Scheduler.Instance.Update();

@@ -43,7 +43,8 @@ namespace Game.Tests
         {
             EngineHost.Reset();
             Drop(typeof(Assets.Common.Scheduler), "_instance");
-            Drop(typeof(Singleton<ResourceManager>), "_instance");
+            foreach (var t in new[] { typeof(ResourceManager), typeof(TelleTix.APKUpdateSystem), typeof(TelleTix.ReleaseFileSystem), typeof(TelleTix.HotUpdateSystem), typeof(HttpManager) })
+                Drop(typeof(Singleton<>).MakeGenericType(t), "_instance");
             if (_streaming == null)
             {
                 _streaming = Temp();
@@ -51,7 +52,6 @@ namespace Game.Tests
             }
             Application.streamingAssetsPath = _streaming;
             Application.persistentDataPath = Temp();
-            GlobalConst.DLCURL = string.Empty;
         }
 
         static void Drop(Type type, string field)
@@ -68,6 +68,40 @@ namespace Game.Tests
             Program.BuildScene();
             EngineHost.Frame();
             return Main.Instance;
+        }
+
+        /// <summary>
+        /// A resource server on 127.0.0.1 over bundles built from src, or from a copy of src that
+        /// change has edited, with a version file of the given app version; DLCURL points at it.
+        /// </summary>
+        public static ResServer.StaticFileServer Serve(int apkVersion, Action<string> change = null)
+        {
+            string folder;
+            return Serve(apkVersion, out folder, change);
+        }
+
+        public static ResServer.StaticFileServer Serve(int apkVersion, out string folder, Action<string> change = null)
+        {
+            string src = Path.Combine(Root, "src");
+            folder = Temp();
+            if (change != null)
+            {
+                string copy = Temp();
+                foreach (var dir in new[] { "Lua", "Res" })
+                    foreach (var file in Directory.GetFiles(Path.Combine(src, dir), "*", SearchOption.AllDirectories))
+                    {
+                        string to = Path.Combine(copy, Path.GetRelativePath(src, file));
+                        Directory.CreateDirectory(Path.GetDirectoryName(to));
+                        File.Copy(file, to);
+                    }
+                change(copy);
+                src = copy;
+            }
+            BundleBuilder.Build(src, folder);
+            var server = new ResServer.StaticFileServer(folder);
+            GlobalConst.DLCURL = server.Start();
+            BundleBuilder.WriteVersion(folder, apkVersion, GlobalConst.DLCURL + "game.apk", 0);
+            return server;
         }
 
         /// <summary>

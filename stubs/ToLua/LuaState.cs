@@ -377,9 +377,9 @@ return M
         public void Dispose()
         {
             if (L == IntPtr.Zero) return;
+            lua.Close();
             _states.Remove(L);
             if (_last == this) _last = null;
-            lua.Close();
             L = IntPtr.Zero;
         }
     }
