@@ -105,6 +105,19 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// Runs a test script through LuaManager, read from a bundle "lua_test" as "Test/&lt;name&gt;".
+        /// </summary>
+        public static void RunLua(string name, string code)
+        {
+            string path = Path.Combine(Temp(), "lua_test.ab");
+            using (var zip = System.IO.Compression.ZipFile.Open(path, System.IO.Compression.ZipArchiveMode.Create))
+                using (var writer = new StreamWriter(zip.CreateEntry(name).Open()))
+                    writer.Write(code);
+            LuaInterface.LuaFileUtils.Instance.AddSearchBundle("lua_test", AssetBundle.LoadFromFile(path));
+            LuaFramework.LuaManager.Instance.DoFile("Test/" + name);
+        }
+
+        /// <summary>
         /// What the code writes to the console while the action runs.
         /// </summary>
         public static string Output(Action action)
