@@ -41,7 +41,7 @@ public class TcpNetWorkManager : MonoSingleton<TcpNetWorkManager>
         }
 
         // 创建新的Session
-        _tcpClient.Add(name,new TcpClientSession(address, port,name,new GameNetworkEvent()));
+        _tcpClient[name] = new TcpClientSession(address, port,name,new GameNetworkEvent());
         // Every session routes incoming packets through DispatchMessage.
         _tcpClient[name].mMessageDispatch = DispatchMessage;
         return true;

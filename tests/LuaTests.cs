@@ -11,10 +11,11 @@ namespace Game.Tests
 {
     public class LuaTests
     {
-        const string Helpers = @"
+        internal const string Helpers = @"
             function Last(module)
                 local calls = _G[module].calls
                 local last = calls[#calls]
+                if not last then return nil end
                 return last.name, table.unpack(last.args, 1, last.args.n)
             end
             function Boom() error('boom from Lua') end

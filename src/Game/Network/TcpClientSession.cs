@@ -115,8 +115,7 @@ namespace Game.Network
                 _socket.Connect(ip);
 
                   
-                // On any exception the status is left unchanged, so callers must check GetStatus
-                // to see whether the connect worked.
+                // Any exception sets CONNECT_FAILED_CONNECT_ERROR, which tells the event base.
                 ChangeStatus(SESSION_STATUS.CONNECT_SUCCESS);
 
             }
@@ -124,6 +123,7 @@ namespace Game.Network
             {
                 UnityEngine.Debug.Log(we.Message);
                 NetworkDebug.Debug.Log(LogerType.ERROR, we.Message);
+                ChangeStatus(SESSION_STATUS.CONNECT_FAILED_CONNECT_ERROR);
             }
 
 
@@ -342,6 +342,7 @@ namespace Game.Network
                     if (_messageHdeader.mPacketLen == 0)
                     {
                         NetworkDebug.Debug.Log(LogerType.ERROR, "FMsgHeader.mPacketLen == 0  " + _messageHdeader.ToString());
+                        _messageHdeader.Clear();
                         _receiveBuff.FormationBuffer();
                         continue;
                     }
