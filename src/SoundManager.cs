@@ -486,10 +486,10 @@ public class SoundManager : MonoSingleton<SoundManager>
             return;
         }
         _bgMusics.Add(currentMusic);
-        // item.volume is not set here, so the loop fades in to the AudioItem default of 0.3,
-        // unlike PlayerBG.
+        // The loop fades in to the music volume, as in PlayerBG.
         AudioItem item = new AudioItem();
         item.name = currentMusic;
+        item.volume = _musicVolume;
         Singleton<ResourceManager>.Instance.RequestSound(currentMusic, gameObject, (clip) =>
         {
             item.clip = clip;

@@ -266,6 +266,7 @@ namespace UnityEngine
     public class AssetBundle : Object
     {
         readonly Dictionary<string, byte[]> _entries = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
+        readonly Dictionary<string, Object> _loaded = new Dictionary<string, Object>();
 
         public static AssetBundle LoadFromFile(string path)
         {
@@ -287,9 +288,18 @@ namespace UnityEngine
 
         public Object LoadAsset(string assetName) { return LoadAsset(assetName, typeof(Object)); }
 
+        /// <summary>The same asset comes back for the same name and type.</summary>
         public Object LoadAsset(string assetName, Type type)
         {
             if (destroyed || assetName == null) return null;
+            string cacheKey = assetName.ToLowerInvariant() + "|" + type.FullName;
+            Object cached;
+            if (!_loaded.TryGetValue(cacheKey, out cached) || cached == null) _loaded[cacheKey] = cached = Load(assetName, type);
+            return cached;
+        }
+
+        Object Load(string assetName, Type type)
+        {
             var key = _entries.Keys.FirstOrDefault(k => string.Equals(k, assetName, StringComparison.OrdinalIgnoreCase))
                 ?? _entries.Keys.FirstOrDefault(k => string.Equals(Path.GetFileNameWithoutExtension(k), assetName, StringComparison.OrdinalIgnoreCase));
             if (key == null) return null;

@@ -133,10 +133,29 @@ namespace UnityEngine
                 return rect;
             }
             var c = (Component)Activator.CreateInstance(type, true);
+            Serialized(c);
             Attach(c);
             var b = c as Behaviour;
             if (b != null && activeInHierarchy) EngineHost.Awaken(b);
             return c;
+        }
+
+        /// <summary>
+        /// As the engine's serializer does, public fields of arrays, lists, strings, events and
+        /// serializable classes start out empty rather than null.
+        /// </summary>
+        static void Serialized(Component c)
+        {
+            foreach (var f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                Type t = f.FieldType;
+                if (f.GetValue(c) != null || typeof(Object).IsAssignableFrom(t) || typeof(Delegate).IsAssignableFrom(t)) continue;
+                if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t == typeof(string)) f.SetValue(c, "");
+                else if (t.IsClass && !t.IsAbstract && (t.IsSerializable || typeof(Events.UnityEvent).IsAssignableFrom(t) || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+                    && t.GetConstructor(Type.EmptyTypes) != null)
+                    f.SetValue(c, Activator.CreateInstance(t));
+            }
         }
 
         internal void RemoveComponent(Component c)
