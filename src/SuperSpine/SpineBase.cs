@@ -224,8 +224,8 @@ namespace SuperSpine {
 
 
 			AnimationBaseInfos vNewAnimationInfo = new AnimationBaseInfos(vAnimationName, vIsLoop, vTrackIndex, vProprity);
-			//检查不重复
-			if (_listAnimation.Contains(vNewAnimationInfo)) {
+			//检查不重复: an animation of the same name already queued counts as the duplicate.
+			if (_listAnimation.Exists((AnimationBaseInfos tmpSingleInfo) => tmpSingleInfo.Name == vAnimationName)) {
 				return true;
 			}
 			// An empty queue means nothing is playing, so the new animation starts now and is also
@@ -433,20 +433,20 @@ namespace SuperSpine {
 		/// </summary>
 		public virtual void ResetSortValue(int vSortOrder) {
 			_spineSort = vSortOrder;
-			// _skeletonAnimation is dereferenced before the check, so a null component throws
-			// here; the same holds in ResetSortLayer and ResetGameobjectLayer.
-			if (_skeletonAnimation.transform != null) {
+			// A skeleton without SkeletonAnimation has nothing to sort; the same holds in
+			// ResetSortLayer and ResetGameobjectLayer.
+			if (_skeletonAnimation != null) {
 				CommonFunction.SetSortOrderLayer(_skeletonAnimation.transform, _sortLayer, _spineSort);
 			}
 		}
 		public virtual void ResetSortLayer(string _layer){
 			_sortLayer = _layer;
-			if (_skeletonAnimation.transform != null) {
+			if (_skeletonAnimation != null) {
 				CommonFunction.SetSortOrderLayer(_skeletonAnimation.transform, _sortLayer, _spineSort);
 			}
 		}
 		public virtual void ResetGameobjectLayer(int layer){
-			if (_skeletonAnimation.transform != null) {
+			if (_skeletonAnimation != null) {
 				CommonFunction.SetObjLayer(_skeletonAnimation.transform, layer);
 			}
 		}
@@ -537,9 +537,8 @@ namespace SuperSpine {
 		/// </summary>
 		public bool Get_IsPlaying {
 			get {
-				// True when nothing has started or the current clip's scaled duration has passed,
-				// which means finished rather than playing.
-				return (_curStartTime == 0) || ((Time.time - _curStartTime) * Get_AnimationSpeed >= _durationTime);
+				// True once an animation has started and while its scaled duration has not passed.
+				return (_curStartTime != 0) && ((Time.time - _curStartTime) * Get_AnimationSpeed < _durationTime);
 			}
 		}
 

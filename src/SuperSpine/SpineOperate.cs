@@ -259,9 +259,9 @@ namespace SuperSpine {
 		/// </summary>
 		public void ReplaceSingleSpine(int vKey, string vResName) {
 			if (!string.IsNullOrEmpty(vResName)) {
-				// Returns early when the child exists under a different resource name, so only a
-				// missing child or one with the same name is loaded.
-				if (_dicChildSpine.ContainsKey(vKey) && _dicChildSpine[vKey] != null && !_dicChildSpine[vKey].Get_SpineResName.Equals(vResName)) {
+				// Returns early when the child already shows this resource, so only a missing child
+				// or one with another resource is loaded.
+				if (_dicChildSpine.ContainsKey(vKey) && _dicChildSpine[vKey] != null && _dicChildSpine[vKey].Get_SpineResName.Equals(vResName)) {
 					return;
 				}
 				CreateSingleSpine(vKey, vResName, _curColor, _isFight);
