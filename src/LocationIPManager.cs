@@ -10,9 +10,9 @@ public class MyLocation{
 public class LocationIPManager : MonoSingleton<LocationIPManager>
 {
     /// <summary>
-    /// {0} is filled with the IP address by GetAddressForIP.
+    /// {0} is filled with the IP address by GetAddressForIP and GetCityForIP.
     /// </summary>
-    public const string GETADDRESSURL = "https://api.map.baidu.com/location/ip?ak=YOUR_BAIDU_MAP_AK&coor=bd09ll&ip={0}";
+    public static string GETADDRESSURL = "https://api.map.baidu.com/location/ip?ak=YOUR_BAIDU_MAP_AK&coor=bd09ll&ip={0}";
 
     public delegate void OnFinished(string locationStr);
     public OnFinished _onFinished;
@@ -44,8 +44,7 @@ public class LocationIPManager : MonoSingleton<LocationIPManager>
     /// </summary>
     public IEnumerator GetCityForIP(string ipAddress, OnFinished _onFinished)
     {
-        // The argument is used as the full request URL, not formatted into GETADDRESSURL.
-        WWW www = new WWW(ipAddress);
+        WWW www = new WWW(string.Format(GETADDRESSURL, ipAddress));
         float t = Time.time;
 
         while (!www.isDone)

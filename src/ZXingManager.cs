@@ -148,7 +148,7 @@ public class ZXingManager : MonoSingleton<ZXingManager> {
             {
                 shareBack();
             }
-            yield return null;
+            yield break;
         }
         // Quality 90. Encoding is polled once per frame until it is done.
         JPGEncoder jpencoder = new JPGEncoder(shareTex, 90);

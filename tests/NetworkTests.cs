@@ -143,34 +143,17 @@ namespace Game.Tests
         /// </summary>
         static HttpListener GameApi(out string url)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-            probe.Stop();
-            var http = new HttpListener();
-            http.Prefixes.Add(url);
-            http.Start();
-            new Thread(() =>
+            return World.Http(request =>
             {
-                while (http.IsListening)
-                {
-                    HttpListenerContext ctx;
-                    try { ctx = http.GetContext(); } catch (Exception) { return; }
-                    var ms = new MemoryStream();
-                    ctx.Request.InputStream.CopyTo(ms);
-                    byte[] req = ms.ToArray();
-                    if (ctx.Request.Url.AbsolutePath == "/api" && req.Length >= 16)
-                    {
-                        var h = new MessageHeader();
-                        h.BytesToMsgHeader(req.Take(16).ToArray());
-                        byte[] reply = Frame(h.mMsgID + 1, h.mAccountID, req.Skip(16).Reverse().ToArray());
-                        ctx.Response.OutputStream.Write(reply, 0, reply.Length);
-                    }
-                    else ctx.Response.StatusCode = 404;
-                    ctx.Response.Close();
-                }
-            }) { IsBackground = true }.Start();
-            return http;
+                var ms = new MemoryStream();
+                request.InputStream.CopyTo(ms);
+                byte[] req = ms.ToArray();
+                if (request.Url.AbsolutePath != "/api" || req.Length < 16)
+                    return null;
+                var h = new MessageHeader();
+                h.BytesToMsgHeader(req.Take(16).ToArray());
+                return Frame(h.mMsgID + 1, h.mAccountID, req.Skip(16).Reverse().ToArray());
+            }, out url);
         }
 
         [Fact]

@@ -105,6 +105,33 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// An HTTP server on 127.0.0.1 answering each request with what respond gives, 404 for null.
+        /// </summary>
+        public static System.Net.HttpListener Http(Func<System.Net.HttpListenerRequest, byte[]> respond, out string url)
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/";
+            probe.Stop();
+            var http = new System.Net.HttpListener();
+            http.Prefixes.Add(url);
+            http.Start();
+            new System.Threading.Thread(() =>
+            {
+                while (http.IsListening)
+                {
+                    System.Net.HttpListenerContext ctx;
+                    try { ctx = http.GetContext(); } catch (Exception) { return; }
+                    byte[] body = respond(ctx.Request);
+                    if (body != null) ctx.Response.OutputStream.Write(body, 0, body.Length);
+                    else ctx.Response.StatusCode = 404;
+                    ctx.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+            return http;
+        }
+
+        /// <summary>
         /// Runs a test script through LuaManager, read from a bundle "lua_test" as "Test/&lt;name&gt;".
         /// </summary>
         public static void RunLua(string name, string code)

@@ -156,6 +156,7 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             exceptions.Clear();
+            webWaitMilliseconds = 20;
             quitRequested = false;
             Application.openedURL = null;
             AudioListener.pause = false;
