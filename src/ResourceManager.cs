@@ -99,33 +99,44 @@ public class ResourceManager : Singleton<ResourceManager>
         return info != null ? info.bundle.LoadAsset<T>(Path.GetFileName(assetName)) : null;
     }
 
-    private GameObject LoadInstance(string folder, string path, bool isNeedKeepRefer)
+    /// <summary>
+    /// Hands the asset to onLoaded, or null when it is not there.
+    /// </summary>
+    private void Request<T>(string folder, string assetName, Action<T> onLoaded, bool isNeedKeepRefer) where T : Object
+    {
+        T asset = LoadAsset<T>(folder, assetName, isNeedKeepRefer);
+        if (onLoaded != null)
+            onLoaded(asset);
+    }
+
+    /// <summary>
+    /// Hands a new copy of the prefab to onLoaded, or null when it is not there.
+    /// </summary>
+    private void RequestInstance(string folder, string path, Action<GameObject> onLoaded, bool isNeedKeepRefer)
     {
         GameObject prefab = LoadAsset<GameObject>(folder, path, isNeedKeepRefer);
-        return prefab != null ? (GameObject)Object.Instantiate(prefab) : null;
+        if (onLoaded != null)
+            onLoaded(prefab != null ? (GameObject)Object.Instantiate(prefab) : null);
     }
 
     public void RequestImage(string assetName, Object assetOwner, Action<Texture> onResourceLoaded, bool isNeedKeepRefer)
     {
-        Texture texture = LoadAsset<Texture2D>("image", assetName, isNeedKeepRefer);
-        if (onResourceLoaded != null)
-            onResourceLoaded(texture);
+        Request<Texture2D>("image", assetName, onResourceLoaded, isNeedKeepRefer);
     }
 
     public void RequestSound(string assetName, Object assetOwner, Action<AudioClip> onResourceLoaded, bool isNeedKeepRefer)
     {
-        AudioClip clip = LoadAsset<AudioClip>("sound", assetName, isNeedKeepRefer);
-        if (onResourceLoaded != null)
-            onResourceLoaded(clip);
+        Request("sound", assetName, onResourceLoaded, isNeedKeepRefer);
     }
 
     public void RequestFont(string assetName, Object assetOwner, Action<Font> onResourceLoaded, bool isNeedKeepRefer)
     {
-        Font font = LoadAsset<Font>("font", assetName, isNeedKeepRefer);
-        if (onResourceLoaded != null)
-            onResourceLoaded(font);
+        Request("font", assetName, onResourceLoaded, isNeedKeepRefer);
     }
 
+    /// <summary>
+    /// Sprites are kept in _spriteCache by name.
+    /// </summary>
     public void RequestSprite(string assetName, Object assetOwner, Action<Sprite> onResourceLoaded, bool isNeedKeepRefer)
     {
         Sprite sprite;
@@ -141,37 +152,27 @@ public class ResourceManager : Singleton<ResourceManager>
 
     public void RequestEffect(string effectPath, Action<GameObject> onEffectLoaded, bool isNeedKeepRefer)
     {
-        GameObject obj = LoadInstance("effect", effectPath, isNeedKeepRefer);
-        if (onEffectLoaded != null)
-            onEffectLoaded(obj);
+        RequestInstance("effect", effectPath, onEffectLoaded, isNeedKeepRefer);
     }
 
     public void RequestRole(string rolePath, Action<GameObject> onRoleLoaded, bool isNeedKeepRefer)
     {
-        GameObject obj = LoadInstance("role", rolePath, isNeedKeepRefer);
-        if (onRoleLoaded != null)
-            onRoleLoaded(obj);
+        RequestInstance("role", rolePath, onRoleLoaded, isNeedKeepRefer);
     }
 
     public void RequestScene(string scenePath, Action<GameObject> onSceneLoaded, bool isNeedKeepRefer)
     {
-        GameObject obj = LoadInstance("scene", scenePath, isNeedKeepRefer);
-        if (onSceneLoaded != null)
-            onSceneLoaded(obj);
+        RequestInstance("scene", scenePath, onSceneLoaded, isNeedKeepRefer);
     }
 
     public void RequestAloneRes(string resPath, Action<GameObject> onResLoaded, bool isNeedKeepRefer)
     {
-        GameObject obj = LoadInstance("alone", resPath, isNeedKeepRefer);
-        if (onResLoaded != null)
-            onResLoaded(obj);
+        RequestInstance("alone", resPath, onResLoaded, isNeedKeepRefer);
     }
 
     public void RequestView(string viewPath, Action<GameObject> onViewLoaded, bool isNeedKeepRefer)
     {
-        GameObject obj = LoadInstance("view", viewPath, isNeedKeepRefer);
-        if (onViewLoaded != null)
-            onViewLoaded(obj);
+        RequestInstance("view", viewPath, onViewLoaded, isNeedKeepRefer);
     }
 
     /// <summary>
@@ -191,9 +192,7 @@ public class ResourceManager : Singleton<ResourceManager>
 
     public void LoadObject(string name, Object owner, Action<Object> onLoaded)
     {
-        Object obj = LoadAsset<GameObject>("prefab", name, false);
-        if (onLoaded != null)
-            onLoaded(obj);
+        Request<GameObject>("prefab", name, onLoaded, false);
     }
 
     public void LoadObjects(string[] names, Action onCompleted)

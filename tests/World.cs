@@ -42,8 +42,7 @@ namespace Game.Tests
         public static void Reset()
         {
             EngineHost.Reset();
-            Drop(typeof(Assets.Common.Scheduler), "_instance");
-            foreach (var t in new[] { typeof(ResourceManager), typeof(TelleTix.APKUpdateSystem), typeof(TelleTix.ReleaseFileSystem), typeof(TelleTix.HotUpdateSystem), typeof(HttpManager) })
+            foreach (var t in new[] { typeof(Assets.Common.Scheduler), typeof(ResourceManager), typeof(TelleTix.APKUpdateSystem), typeof(TelleTix.ReleaseFileSystem), typeof(TelleTix.HotUpdateSystem), typeof(HttpManager) })
                 Drop(typeof(Singleton<>).MakeGenericType(t), "_instance");
             if (_streaming == null)
             {

@@ -7,7 +7,7 @@ namespace Assets.Common
     /// <summary>
     /// Timers and per-frame updators, run from Main's Update on game time.
     /// </summary>
-    public class Scheduler
+    public class Scheduler : Singleton<Scheduler>
     {
         private class Timer
         {
@@ -15,17 +15,6 @@ namespace Assets.Common
             public bool Repeat;
             public Action Action;
             public float Next;
-        }
-
-        private static Scheduler _instance;
-        public static Scheduler Instance
-        {
-            get
-            {
-                if (_instance == null)
-                    _instance = new Scheduler();
-                return _instance;
-            }
         }
 
         private readonly List<Timer> _timers = new List<Timer>();
