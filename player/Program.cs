@@ -58,7 +58,10 @@ namespace Player
             new GameObject("Main", typeof(global::Main));
         }
 
-        static string FindRoot()
+        /// <summary>
+        /// The checkout's root: the first folder up from the program that holds src/Lua.
+        /// </summary>
+        public static string FindRoot()
         {
             for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
                 if (Directory.Exists(Path.Combine(dir.FullName, "src", "Lua")))

@@ -7,33 +7,12 @@ public class TelleTix_APKUpdateSystemWrap
 	public static void Register(LuaState L)
 	{
 		L.BeginClass(typeof(APKUpdateSystem), typeof(SingleSystem<APKUpdateSystem>), null);
-		L.RegFunction("Init", Init);
+		L.RegFunction("Init", TelleTix_SingleSystemWrap.Init<APKUpdateSystem>);
 		L.RegFunction("StartUpdateApk", StartUpdateApk);
 		L.RegFunction("__tostring", ToLua.op_ToString);
-		L.RegVar("Instance", get_Instance, null);
+		L.RegVar("Instance", TelleTix_SingleSystemWrap.get_Instance<APKUpdateSystem>, null);
 		L.RegVar("_needDown", get__needDown, set__needDown);
 		L.EndClass();
-	}
-
-	[MonoPInvokeCallback(typeof(LuaCSFunction))]
-	private static int Init(IntPtr L)
-	{
-		int result;
-		try
-		{
-			ToLua.CheckArgsCount(L, 3);
-			APKUpdateSystem obj = (APKUpdateSystem)ToLua.CheckObject<APKUpdateSystem>(L, 1);
-			Action vSuccessCall = (Action)ToLua.CheckDelegate<Action>(L, 2);
-			Action vError = (Action)ToLua.CheckDelegate<Action>(L, 3);
-			bool o = obj.Init(vSuccessCall, vError);
-			LuaDLL.lua_pushboolean(L, o);
-			result = 1;
-		}
-		catch (Exception e)
-		{
-			result = LuaDLL.toluaL_exception(L, e);
-		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
@@ -46,22 +25,6 @@ public class TelleTix_APKUpdateSystemWrap
 			APKUpdateSystem obj = (APKUpdateSystem)ToLua.CheckObject<APKUpdateSystem>(L, 1);
 			obj.StartUpdateApk();
 			result = 0;
-		}
-		catch (Exception e)
-		{
-			result = LuaDLL.toluaL_exception(L, e);
-		}
-		return result;
-	}
-
-	[MonoPInvokeCallback(typeof(LuaCSFunction))]
-	private static int get_Instance(IntPtr L)
-	{
-		int result;
-		try
-		{
-			ToLua.PushObject(L, APKUpdateSystem.Instance);
-			result = 1;
 		}
 		catch (Exception e)
 		{

@@ -19,13 +19,7 @@ namespace Game.Tests
 
         public static string Root
         {
-            get
-            {
-                for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
-                    if (Directory.Exists(Path.Combine(dir.FullName, "src", "Lua")))
-                        return dir.FullName;
-                throw new DirectoryNotFoundException("src/Lua");
-            }
+            get { return Program.FindRoot(); }
         }
 
         public static string Temp()
