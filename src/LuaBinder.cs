@@ -8,6 +8,7 @@ public static class LuaBinder
     public static void Bind(LuaState L)
     {
         L.BeginModule(null);
+        Singleton_ResourceManagerWrap.Register(L);
         ResourceManagerWrap.Register(L);
         DoTweenPathLuaUtilWrap.Register(L);
         MainWrap.Register(L);

@@ -67,14 +67,15 @@ public class ResourceManager : Singleton<ResourceManager>
     private AssetBundleInfo LoadBundle(string fullName, bool isNeedKeepRefer)
     {
         AssetBundleInfo info;
+        // Dependencies are loaded, and kept with the bundle, on every request.
+        AssetBundleData data = DepInfoReader != null ? DepInfoReader.GetAssetBundleInfo(fullName) : null;
+        if (data != null)
+        {
+            foreach (var dep in data.dependencies)
+                LoadBundle(dep, isNeedKeepRefer);
+        }
         if (!_bundles.TryGetValue(fullName, out info))
         {
-            AssetBundleData data = DepInfoReader != null ? DepInfoReader.GetAssetBundleInfo(fullName) : null;
-            if (data != null)
-            {
-                foreach (var dep in data.dependencies)
-                    LoadBundle(dep, isNeedKeepRefer);
-            }
             string path = AssetPathResolver.GetBundleDLCPath() + fullName;
             if (!File.Exists(path))
                 path = AssetPathResolver.GetStreamPath(true) + fullName;

@@ -34,8 +34,8 @@ namespace Game.Tests
             World.RunLua("Helpers.lua", Helpers);
             var buffer = new ByteBuffer(new byte[] { 1, 2 });
 
-            Util.CallMethod("TcpNetwork", "DispatchMsg", "1001", buffer);
-            Assert.Equal(new object[] { "DispatchMsg", "1001", buffer }, Call("Last", "TcpNetwork"));
+            Util.CallMethod("TcpNetwork", "DispatchMsg", "麻将", buffer);
+            Assert.Equal(new object[] { "DispatchMsg", "麻将", buffer }, Call("Last", "TcpNetwork"));
             MonoSingleton<TcpNetWorkManager>.Instance.CallMethod("OnRequireError", 3, 2);
             Assert.Equal(new object[] { "OnRequireError", 3L, 2L }, Call("Last", "TcpNetwork"));
             MonoSingleton<GCloudManager>.Instance.CallMethod("OnJoinRoom", 1, "room", 5);

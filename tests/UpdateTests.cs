@@ -15,11 +15,11 @@ namespace Game.Tests
     {
         static string Dlc(string name) { return Path.Combine(AssetPathResolver.GetBundleDLCPath(), name); }
 
-        static string RunToMainState()
+        static string RunToMainState(string persistent = null)
         {
             return World.Output(() =>
             {
-                World.Start();
+                World.Start(persistent);
                 Assert.True(EngineHost.RunUntil(() => Main.Instance.CurState is MainState, 600));
             });
         }
@@ -62,6 +62,9 @@ namespace Game.Tests
 
                 Assert.Equal(new[] { "lua/lua.ab" }, server.requests.Where(r => r.EndsWith(".ab")));
                 Assert.Contains("served Main.lua", output);
+
+                output = RunToMainState(Application.persistentDataPath);
+                Assert.Contains("served Main.lua", output.Substring(output.IndexOf("Main.lua enter MainState")));
             }
         }
 
@@ -136,12 +139,17 @@ namespace Game.Tests
         {
             World.Reset();
             var rm = ResourceManager.Instance;
+            Directory.CreateDirectory(AssetPathResolver.GetBundleDLCPath());
+            File.WriteAllText(Dlc(AssetPathResolver.DependFileName), "sound/btn_click.ab 0 image/zxing.ab\n");
             rm.Initialize(null);
-            rm.RequestSound("btn_click", null, null, true);
             rm.RequestImage("ZXing", null, null, false);
 
             rm.UnloadUnusedBundle(false);
             Assert.Null(rm.GetBundleInfo("image/zxing.ab"));
+            rm.RequestSound("btn_click", null, null, false);
+            rm.RequestSound("btn_click", null, null, true);
+            rm.UnloadUnusedBundle(false);
+            Assert.True(rm.GetBundleInfo("image/zxing.ab").isKeep);
             rm.RemoveBundle("sound/btn_click.ab", false);
             Assert.NotNull(rm.GetBundleInfo("sound/btn_click.ab"));
             rm.RemoveBundle("sound/btn_click.ab", true);
@@ -156,16 +164,17 @@ namespace Game.Tests
             {
                 LuaBinder.Bind(lua);
                 lua.DoString(@"
-                    local rm = ResourceManager.New()
+                    rm = ResourceManager.Instance
                     rm:Initialize(function() end)
                     rm:RequestImage('ZXing', nil, function(t) image = t end)
                     kept = rm:GetBundleInfo('image/zxing.ab')
                     ok, err = pcall(rm.RequestImage, rm, 'ZXing')");
-                object[] r = ((LuaFunction)lua.Call("load", "return image, kept, err")[0]).Call();
+                object[] r = ((LuaFunction)lua.Call("load", "return image, kept, err, rm")[0]).Call();
 
                 Assert.Equal(512, ((Texture2D)r[0]).width);
                 Assert.False(((ABSystem.AssetBundleInfo)r[1]).isKeep);
                 Assert.Equal("invalid arguments to method: ResourceManager.RequestImage", r[2]);
+                Assert.Same(ResourceManager.Instance, r[3]);
             }
         }
     }

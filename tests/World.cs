@@ -30,10 +30,10 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Resets the engine and the game's static state, with bundles in streaming assets and an
-        /// empty persistent folder.
+        /// Resets the engine and the game's static state, with bundles in streaming assets and the
+        /// given persistent folder, or an empty one.
         /// </summary>
-        public static void Reset()
+        public static void Reset(string persistent = null)
         {
             EngineHost.Reset();
             foreach (var t in new[] { typeof(Assets.Common.Scheduler), typeof(ResourceManager), typeof(TelleTix.APKUpdateSystem), typeof(TelleTix.ReleaseFileSystem), typeof(TelleTix.HotUpdateSystem), typeof(HttpManager) })
@@ -44,7 +44,7 @@ namespace Game.Tests
                 BundleBuilder.Build(Path.Combine(Root, "src"), _streaming);
             }
             Application.streamingAssetsPath = _streaming;
-            Application.persistentDataPath = Temp();
+            Application.persistentDataPath = persistent ?? Temp();
         }
 
         static void Drop(Type type, string field)
@@ -55,9 +55,9 @@ namespace Game.Tests
         /// <summary>
         /// The scene as the player builds it, after the first frame (Main has started).
         /// </summary>
-        public static Main Start()
+        public static Main Start(string persistent = null)
         {
-            Reset();
+            Reset(persistent);
             Program.BuildScene();
             EngineHost.Frame();
             return Main.Instance;

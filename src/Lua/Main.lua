@@ -39,10 +39,12 @@ local function HotUpdate()
     end
 end
 
+-- The release writes the packaged dependency file into the DLC folder: it is read again, so that
+-- the hot update compares the server with what the DLC folder holds.
 local function Release()
     print("Main.lua release")
     local release = TelleTix.ReleaseFileSystem.Instance
-    if release:Init(HotUpdate, Failed("release")) then
+    if release:Init(function() ResourceManager.Instance:Initialize(HotUpdate) end, Failed("release")) then
         release:StarReleaseFileSystem(nil)
     end
 end

@@ -96,6 +96,7 @@ return M
         public LuaState()
         {
             lua = new KL.Lua();
+            lua.Encoding = System.Text.Encoding.UTF8;
             L = lua.Handle;
             _states[L] = this;
             _last = this;
