@@ -17,14 +17,14 @@ namespace Game.Tests
         /// A skeleton as the runtime would load it: idle (1 s, with a "step" event at 0.5 s),
         /// attack (0.5 s), hit (0.25 s), jump (0.4 s), two slots.
         /// </summary>
-        static GameObject Skeleton()
+        static GameObject Skeleton(GameObject go = null)
         {
             var data = new Spine.SkeletonData();
             var idle = new Spine.Animation("idle", 1);
             idle.events.Add(new KeyValuePair<float, string>(0.5f, "step"));
             data.animations.AddRange(new[] { idle, new Spine.Animation("attack", 0.5f), new Spine.Animation("hit", 0.25f), new Spine.Animation("jump", 0.4f) });
             data.slots.AddRange(new[] { "body", "head" });
-            var go = new GameObject("hero");
+            go = go ?? new GameObject("hero");
             go.AddComponent<SkeletonAnimation>().Initialize(data);
             return go;
         }
@@ -32,7 +32,7 @@ namespace Game.Tests
         static string Current(GameObject go) { return go.GetComponent<SkeletonAnimation>().state.GetCurrent(0).ToString(); }
 
         /// <summary>
-        /// Blank role prefabs, as the role bundles hold them.
+        /// Role prefabs as the role bundles hold them, given a skeleton once loaded.
         /// </summary>
         static void Roles(params string[] names)
         {
@@ -42,6 +42,8 @@ namespace Game.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(path));
                 using (var zip = ZipFile.Open(path, ZipArchiveMode.Create))
                     zip.CreateEntry(name + ".prefab");
+                ResourceManager.Instance.RequestRole(name, null, true);
+                Skeleton(ResourceManager.Instance.GetBundleInfo("role/" + name + ".ab").bundle.LoadAsset<GameObject>(name));
             }
         }
 
@@ -74,8 +76,13 @@ namespace Game.Tests
             Assert.Equal(new[] { "start idle", "idle step", "end idle", "start attack", "end attack", "start idle" }, log);
         }
 
+        static IEnumerable<string> Queue(SpineBase spine)
+        {
+            return Enumerable.Range(0, spine.GetAnimationCount()).Select(i => spine.GetAnimationByIndex(i).Name);
+        }
+
         [Fact]
-        public void EqualPrioritiesKeepTheirOrderBehindAHigherOne()
+        public void BehindTheAnimationOnScreenThePriorityOrderHoldsAndEqualOnesKeepTheirOrder()
         {
             World.Start();
             var spine = new SpineBase(Skeleton(), "hero", Vector3.one, Color.white, false, 0);
@@ -83,9 +90,14 @@ namespace Game.Tests
             spine.PushAnimation("hit", false, 0, 3);
             spine.PushAnimation("idle", true, 0, 5);
             spine.PushAnimation("jump", false, 0, 3);
+            Assert.Equal(new[] { "attack", "idle", "hit", "jump" }, Queue(spine));
 
-            var names = Enumerable.Range(0, spine.GetAnimationCount()).Select(i => spine.GetAnimationByIndex(i).Name);
-            Assert.Equal(new[] { "attack", "idle", "hit", "jump" }, names);
+            spine = new SpineBase(Skeleton(), "hero", Vector3.one, Color.white, false, 0);
+            spine.PushAnimation("idle", true, 0, 1);
+            spine.PushAnimation("attack", false, 0, 5);
+            spine.PushAnimation("jump", false, 0, 3);
+            spine.PushAnimation("hit", false, 0, 7);
+            Assert.Equal(new[] { "idle", "hit", "attack", "jump" }, Queue(spine));
         }
 
         [Fact]
@@ -149,12 +161,20 @@ namespace Game.Tests
             Assert.Equal(10, op.GetMinSort());
             Assert.True(op.PushAnimation("idle", true, 0, 1));
             op.ResetSortValue(20);
+            op.ResetSortLayer("UI");
             Assert.Equal(22, op.GetMaxSort());
+            Assert.Equal(new[] { 20, 21, 22 }, go.GetComponentsInChildren<MeshRenderer>().Select(r => r.sortingOrder));
+            Assert.All(go.GetComponentsInChildren<MeshRenderer>(), r => Assert.Equal("UI", r.sortingLayerName));
+            op.SetDirection(true);
+            Assert.All(children, c => Assert.Equal(180, c.eulerAngles.y, 3));
 
             op.ReplaceSingleSpine(2, "cape");
             Assert.Equal(2, go.transform.childCount);
             op.ReplaceSpines(new Dictionary<int, string> { { 1, "cape" } });
-            Assert.Equal(new[] { "hat", "cape", "cape" }, go.transform.Cast<Transform>().Select(c => c.name));
+            Assert.Equal(new[] { "cape", "cape" }, go.transform.Cast<Transform>().Select(c => c.name));
+            Assert.True(op.PushAnimation("attack", false, 0, 5));
+            EngineHost.Frames(30);
+            Assert.All(go.GetComponentsInChildren<SkeletonAnimation>(), s => Assert.Equal(0.5f, s.state.GetCurrent(0).TrackTime, 3));
 
             var bare = new SpineBase(new GameObject("blank"), "blank", Vector3.one, Color.white, false, 0);
             bare.ResetSortLayer("UI");

@@ -142,7 +142,7 @@ namespace SuperSpine {
 		/// <summary>
 		/// 动画驱动
 		/// </summary>
-		protected virtual void AnimationUpdate() {
+		protected internal virtual void AnimationUpdate() {
 			AnimationUpdate(0);
 		}
 
@@ -237,19 +237,15 @@ namespace SuperSpine {
 				_durationTime = _skeletonAnimation.state.Data.SkeletonData.FindAnimation(vAnimationName).duration;
 				_curStartTime = Time.time;
 			}
-			// The first entry with a strictly lower priority marks where to insert, so equal
-			// priorities keep arrival order.
-			int vIndex = _listAnimation.FindIndex((AnimationBaseInfos tmpSingleInfo) => {
+			// Slot 0 is the animation on screen and is never cut off: behind it, the first entry
+			// with a strictly lower priority marks where to insert, so equal priorities keep
+			// arrival order.
+			int vIndex = _listAnimation.FindIndex(Math.Min(1, _listAnimation.Count), (AnimationBaseInfos tmpSingleInfo) => {
 				return tmpSingleInfo.Proprity < vProprity;
 			}
 			);
 			if (vIndex == -1) {
 				_listAnimation.Add(vNewAnimationInfo);
-			}
-			else if (vIndex == 0) {
-				// Slot 0 is the animation on screen, so a higher-priority entry waits at slot 1
-				// and does not cut off what is playing.
-				_listAnimation.Insert(1, vNewAnimationInfo);
 			}
 			else {
 				_listAnimation.Insert(vIndex, vNewAnimationInfo);

@@ -143,6 +143,9 @@ namespace SuperSpine {
 		/// </summary>
 		/// <param name="vIsLeft">If set to <c>true</c> faces left.</param>
 		public override void SetDirection(bool vIsLeft) {
+			// The main skeleton turns first, so that each child, turned in world rotation, faces
+			// the main's way.
+			base.SetDirection(vIsLeft);
 			if (_dicChildSpine != null) {
 				foreach (KeyValuePair<int, SpineBase> tmpSingleInfo in _dicChildSpine) {
 					if (tmpSingleInfo.Value != null) {
@@ -150,7 +153,6 @@ namespace SuperSpine {
 					}
 				}
 			}
-			base.SetDirection(vIsLeft);
 		}
 
 		/// <summary>
@@ -213,6 +215,9 @@ namespace SuperSpine {
 		/// 重置层级
 		/// </summary>
 		public override void ResetSortValue(int vSortOrder) {
+			// The main sort goes to every renderer under the main object, so the children are
+			// sorted after it.
+			base.ResetSortValue(vSortOrder);
 			if (_dicChildSpine != null) {
 				foreach (KeyValuePair<int, SpineBase> tmpSingleInfo in _dicChildSpine) {
 					if (tmpSingleInfo.Value != null) {
@@ -221,7 +226,20 @@ namespace SuperSpine {
 					}
 				}
 			}
-			base.ResetSortValue(vSortOrder);
+		}
+
+		/// <summary>
+		/// 重置层级
+		/// </summary>
+		public override void ResetSortLayer(string _layer) {
+			base.ResetSortLayer(_layer);
+			if (_dicChildSpine != null) {
+				foreach (KeyValuePair<int, SpineBase> tmpSingleInfo in _dicChildSpine) {
+					if (tmpSingleInfo.Value != null) {
+						tmpSingleInfo.Value.ResetSortLayer(_layer);
+					}
+				}
+			}
 		}
 
 		/// <summary>
@@ -296,10 +314,16 @@ namespace SuperSpine {
 		/// 加载单个骨骼
 		/// </summary>
 		private void CreateSingleSpine(int vKey, string vResName, Color vInitColor, bool vIsFight) {
-			// The old child is set to null at once and its GameObject is not destroyed; the key
+			// The old child is no longer updated and its GameObject is destroyed at once; the key
 			// stays empty until the request returns.
 			if (!string.IsNullOrEmpty(vResName)) {
 				if (_dicChildSpine.ContainsKey(vKey)) {
+					if (_dicChildSpine[vKey] != null) {
+						Assets.Common.Scheduler.Instance.RemoveUpdator(_dicChildSpine[vKey].AnimationUpdate);
+						if (_dicChildSpine[vKey].Get_SkeletonAnimation != null) {
+							GameObject.Destroy(_dicChildSpine[vKey].Get_SkeletonAnimation.gameObject);
+						}
+					}
 					_dicChildSpine[vKey] = null;
 				}
                 Singleton<ResourceManager>.Instance.RequestRole(vResName, (GameObject vSpineObj) => {

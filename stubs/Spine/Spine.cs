@@ -123,6 +123,12 @@ namespace Spine.Unity
         public AnimationState state { get; private set; }
         public Skeleton skeleton { get; private set; }
 
+        /// <summary>A copy of a prefab builds its own state and slots from the data, as each instance does.</summary>
+        void Awake()
+        {
+            if (skeleton != null) Initialize(skeleton.data);
+        }
+
         public void Initialize(SkeletonData data)
         {
             skeleton = new Skeleton(data);
