@@ -49,10 +49,14 @@ public class ControlObjByTouch : MonoBehaviour {
         //鼠标按下时，UI响应优先于场景响应
         if (Input.GetMouseButtonDown(0) || Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
         {
+            // A press over UI counts as pressed, so its later frames select nothing.
             if (Input.touchCount > 0
                 ? EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId)
                 : EventSystem.current.IsPointerOverGameObject())
+            {
+                pressDown = true;
                 return;
+            }
 
         }
         if (!_init)

@@ -42,7 +42,7 @@ public class SFRecharge : MonoSingleton<SFRecharge>
 
     public void SetInsets(int left, int top, int right, int bottom)
     {
-        _webView.insets = new UniWebViewEdgeInsets(ConvertPixelToPoint(top, false), ConvertPixelToPoint(left, false), ConvertPixelToPoint(right, false), ConvertPixelToPoint(bottom, false));
+        _webView.insets = new UniWebViewEdgeInsets(ConvertPixelToPoint(top, false), ConvertPixelToPoint(left, false), ConvertPixelToPoint(bottom, false), ConvertPixelToPoint(right, false));
     }
 
     public void SetUrl(string url)

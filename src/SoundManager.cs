@@ -473,8 +473,10 @@ public class SoundManager : MonoSingleton<SoundManager>
         Singleton<ResourceManager>.Instance.RequestSound(musicName, gameObject, (clip) =>
         {
             item.clip = clip;
-            // Other loops fade out over 0.1 s before the new track fades in over 0.01 s.
+            // Other loops fade out over 0.1 s before the new track fades in over 0.01 s; the
+            // list that StopAllMusic clears holds the new track again.
             MonoSingleton<SoundManager>.Instance.StopAllMusic();
+            _bgMusics.Add(musicName);
             PlayLoop(item, 0.01f);
         }, true);
     }

@@ -31,12 +31,17 @@ public class ZXingManager : MonoSingleton<ZXingManager> {
     }
 
     /// <summary>
-    /// The template is loaded again on every share; handler runs after it arrives.
+    /// Every share draws on a fresh copy of the template; handler runs after it arrives.
     /// </summary>
     public void LoadShareTex(Action handler)
     {
         Singleton<ResourceManager>.Instance.RequestImage(shareTexName, null, 
-            (Texture texture) => { shareTex = texture as Texture2D; if (handler != null) { handler(); } }, false);
+            (Texture texture) =>
+            {
+                shareTex = new Texture2D(texture.width, texture.height);
+                shareTex.SetPixels(((Texture2D)texture).GetPixels());
+                if (handler != null) { handler(); }
+            }, false);
     }
 
     /// <summary>

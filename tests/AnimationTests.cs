@@ -92,6 +92,10 @@ namespace Game.Tests
 
             go.SetActive(false);
             Assert.Equal(0, go.GetComponent<CanvasGroup>().alpha);
+            alpha.Original = 0.2f;
+            go.SetActive(true);
+            EngineHost.Frames(15);
+            Assert.Equal(0.6f, go.GetComponent<CanvasGroup>().alpha, 2);
         }
 
         [Fact]

@@ -96,6 +96,19 @@ namespace Game.Tests
             Assert.Null(engine.room);
         }
 
+        /// <summary>
+        /// The texts of the QR codes that the 512 x 512 image file shows.
+        /// </summary>
+        static string[] Codes(string path)
+        {
+            var image = new Texture2D(1, 1);
+            Assert.True(image.LoadImage(File.ReadAllBytes(path)));
+            Assert.Equal(512, image.width);
+            var rgb = image.GetPixels32().SelectMany(c => new[] { c.r, c.g, c.b }).ToArray();
+            var results = new ZXing.BarcodeReaderGeneric().DecodeMultiple(new ZXing.RGBLuminanceSource(rgb, 512, 512, ZXing.RGBLuminanceSource.BitmapFormat.RGB24));
+            return results.Select(r => r.Text).ToArray();
+        }
+
         [Fact]
         public void QrShareWritesTheCodeOnTheTemplateAndSharesItOnce()
         {
@@ -107,12 +120,12 @@ namespace Game.Tests
             EngineHost.RunUntil(() => AndroidJavaObject.calls.Any(c => c.Key == "ShareImg"), 60);
 
             Assert.Equal(new object[] { qr.ZXingPath, true }, Call("ShareImg"));
-            var image = new Texture2D(1, 1);
-            Assert.True(image.LoadImage(File.ReadAllBytes(qr.ZXingPath)));
-            Assert.Equal(512, image.width);
-            var rgb = image.GetPixels32().SelectMany(c => new[] { c.r, c.g, c.b }).ToArray();
-            var result = new ZXing.BarcodeReaderGeneric().Decode(new ZXing.RGBLuminanceSource(rgb, 512, 512, ZXing.RGBLuminanceSource.BitmapFormat.RGB24));
-            Assert.Equal("http://127.0.0.1/invite?code=7", result.Text);
+            Assert.Equal(new[] { "http://127.0.0.1/invite?code=7" }, Codes(qr.ZXingPath));
+
+            qr.Initialize(8, 200, 200);
+            qr.ShareZXImg("http://127.0.0.1/invite?code=8", 300, 300, 1);
+            EngineHost.RunUntil(() => Call("ShareImg")[0].Equals(qr.ZXingPath), 60);
+            Assert.Equal(new[] { "http://127.0.0.1/invite?code=8" }, Codes(qr.ZXingPath));
 
             AndroidJavaObject.calls.Clear();
             qr.ShareZXImg("again", 0, 0, 0);
@@ -157,7 +170,7 @@ namespace Game.Tests
             recharge.OpenWebView(url + "pay");
             Assert.True(EngineHost.RunUntil(() => view.isShown, 60));
             Assert.Equal("<html>pay</html>", view.content);
-            Assert.Equal(new[] { 95, 65, 95, 65 }, new[] { view.insets.top, view.insets.left, view.insets.bottom, view.insets.right });
+            Assert.Equal(new[] { 95, 65, 65, 95 }, new[] { view.insets.top, view.insets.left, view.insets.bottom, view.insets.right });
             Assert.Equal(new Color(1, 1, 1, 0), view.backgroundColor);
             recharge.CloseWebView();
             Assert.True(!view.isShown && view.cacheCleaned && view.cookiesCleaned);

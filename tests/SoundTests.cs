@@ -54,6 +54,12 @@ namespace Game.Tests
             EngineHost.Frames(10);
             Assert.Equal("bgm_b", Playing(true).Single().clip.name);
             Assert.False(a.gameObject.activeSelf);
+            Assert.False(a.isPlaying);
+
+            Sounds.PlayerBG("bgm_b");
+            Sounds.StopMusic("bgm_b");
+            EngineHost.Frames(10);
+            Assert.Empty(Playing(true));
         }
 
         [Fact]

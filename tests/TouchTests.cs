@@ -9,9 +9,29 @@ namespace Game.Tests
     {
         static readonly Vector2 Center = new Vector2(640, 360);
 
+        static Vector2? _finger;
+
+        /// <summary>
+        /// A frame of the finger at the point with the phase a finger gives (Began, then Moved or
+        /// Stationary); null lifts it: a frame Ended where it was, then one without a touch.
+        /// </summary>
         static void Touch(Vector2? at)
         {
-            Input.touches = at == null ? new Touch[0] : new[] { new Touch { position = at.Value, phase = TouchPhase.Began } };
+            if (at != null)
+                Frame(at.Value, _finger == null ? TouchPhase.Began : at == _finger ? TouchPhase.Stationary : TouchPhase.Moved);
+            else
+            {
+                if (_finger != null)
+                    Frame(_finger.Value, TouchPhase.Ended);
+                Input.touches = new Touch[0];
+                EngineHost.Frame();
+            }
+            _finger = at;
+        }
+
+        static void Frame(Vector2 at, TouchPhase phase)
+        {
+            Input.touches = new[] { new Touch { position = at, phase = phase } };
             EngineHost.Frame();
         }
 
@@ -21,6 +41,7 @@ namespace Game.Tests
         static GameObject Scene(List<int[]> reports)
         {
             World.Start();
+            _finger = null;
             LayerMask.layers["Tiles"] = 8;
             var cam = new GameObject("TileCamera", typeof(Camera));
             cam.transform.position = new Vector3(0, 0, -10);
@@ -76,6 +97,7 @@ namespace Game.Tests
 
             EventSystem.current.pointerOverGameObject = true;
             Touch(Center);
+            Touch(Center + new Vector2(0, 30));
             Touch(null);
             Assert.Single(reports);
         }

@@ -111,14 +111,18 @@ namespace Game.Tests
             http.Start();
             new System.Threading.Thread(() =>
             {
+                // A test that stops the server while it answers ends the thread, not the run.
                 while (http.IsListening)
                 {
-                    System.Net.HttpListenerContext ctx;
-                    try { ctx = http.GetContext(); } catch (Exception) { return; }
-                    byte[] body = respond(ctx.Request);
-                    if (body != null) ctx.Response.OutputStream.Write(body, 0, body.Length);
-                    else ctx.Response.StatusCode = 404;
-                    ctx.Response.Close();
+                    try
+                    {
+                        System.Net.HttpListenerContext ctx = http.GetContext();
+                        byte[] body = respond(ctx.Request);
+                        if (body != null) ctx.Response.OutputStream.Write(body, 0, body.Length);
+                        else ctx.Response.StatusCode = 404;
+                        ctx.Response.Close();
+                    }
+                    catch (Exception) { return; }
                 }
             }) { IsBackground = true }.Start();
             return http;

@@ -151,6 +151,9 @@ namespace UnityEngine
         }
 
         public void Stop() { _end = -1; }
+
+        /// <summary>A source that is disabled or deactivated stops, as in the engine.</summary>
+        void OnDisable() { Stop(); }
     }
 
     public class AudioListener : Behaviour

@@ -53,8 +53,9 @@ namespace BRARIRA.Tweens
 
         public virtual void ResetToPlay()
         {
-            // Reset comes first so each play starts from Original and not from wherever the last
-            // tween stopped.
+            // The running tween stops and reset comes first, so each play starts from Original with
+            // only its own tween running.
+            Stop();
             ResetTween();
             Play();
         }
