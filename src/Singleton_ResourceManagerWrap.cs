@@ -10,7 +10,6 @@ public class Singleton_ResourceManagerWrap
 	public static void Register(LuaState L)
 	{
 		L.BeginClass(typeof(Singleton<ResourceManager>), typeof(System.Object), "Singleton_ResourceManager");
-		L.RegFunction("__tostring", ToLua.op_ToString);
 		L.RegVar("Instance", get_Instance, null);
 		L.EndClass();
 	}

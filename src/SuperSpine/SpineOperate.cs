@@ -318,10 +318,11 @@ namespace SuperSpine {
 			// stays empty until the request returns.
 			if (!string.IsNullOrEmpty(vResName)) {
 				if (_dicChildSpine.ContainsKey(vKey)) {
-					if (_dicChildSpine[vKey] != null) {
-						Assets.Common.Scheduler.Instance.RemoveUpdator(_dicChildSpine[vKey].AnimationUpdate);
-						if (_dicChildSpine[vKey].Get_SkeletonAnimation != null) {
-							GameObject.Destroy(_dicChildSpine[vKey].Get_SkeletonAnimation.gameObject);
+					SpineBase vOldSpine = _dicChildSpine[vKey];
+					if (vOldSpine != null) {
+						Assets.Common.Scheduler.Instance.RemoveUpdator(vOldSpine.AnimationUpdate);
+						if (vOldSpine.Get_SkeletonAnimation != null) {
+							GameObject.Destroy(vOldSpine.Get_SkeletonAnimation.gameObject);
 						}
 					}
 					_dicChildSpine[vKey] = null;
