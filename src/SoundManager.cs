@@ -366,6 +366,7 @@ public class SoundManager : MonoSingleton<SoundManager>
     {
         if (mListener == null || CommonFunction.GetActive(mListener) == false)
         {
+            mListener = null;
             AudioListener[] listenrs = UnityEngine.Object.FindObjectsOfType(typeof(AudioListener)) as AudioListener[];
             if (listenrs != null)
             {

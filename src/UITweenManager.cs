@@ -99,7 +99,7 @@ public class UITweenManager
 
     public static void Rotate(Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
     {       
-        Tweener tweener = target.DOLocalRotate(endValue, duration, RotateMode.FastBeyond360).SetEase(Ease.Linear);
+        Tweener tweener = target.DOLocalRotate(endValue, duration, mode).SetEase(Ease.Linear);
     }
 
     public static void MoveTo(Transform trans, Vector3 tarPos, float time, Ease ease = Ease.OutBack, TweenCallback callBack = null)

@@ -24,12 +24,15 @@ namespace Game.Tests
             UITweenManager.Rotate(spin, 1, 1, true, false);
             UITweenManager.MoveIn(into, Vector3.zero, 0.5f);
             Assert.Equal(Vector3.zero, into.localPosition);
+            Transform turn = NewTransform();
+            UITweenManager.Rotate(turn, new Vector3(0, 0, 270), 1);
 
             EngineHost.Frames(12);
             Assert.Equal(1.2f, pop.localScale.x, 2);
             Assert.Equal(4, move.localPosition.y, 1);
             EngineHost.Frames(18);
             Assert.Equal(180, spin.localEulerAngles.z, 0);
+            Assert.Equal(315, turn.localEulerAngles.z, 0);
             Assert.Equal(new Vector3(10, 10, 10) / 10, pop.localScale);
             Assert.Equal(1, moved);
             Assert.Equal(5, into.localPosition.x, 3);
@@ -91,6 +94,7 @@ namespace Game.Tests
             Assert.Equal(2, scale.transform.localScale.x, 3);
 
             go.SetActive(false);
+            EngineHost.Frames(5);
             Assert.Equal(0, go.GetComponent<CanvasGroup>().alpha);
             alpha.Original = 0.2f;
             go.SetActive(true);

@@ -111,7 +111,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ListenerStaysPausedUntilEveryMuteIsUndone()
+        public void ListenerStaysPausedUntilEveryMuteIsUndoneAndAnActiveOneIsFound()
         {
             World.Start();
             Sounds.IncrementMuteCounter();
@@ -120,6 +120,12 @@ namespace Game.Tests
             Assert.True(AudioListener.pause);
             Sounds.DecrementMuteCounter();
             Assert.False(AudioListener.pause);
+
+            Sounds.FindAudioListener();
+            var listener = (AudioListener)Object.FindObjectOfType(typeof(AudioListener));
+            listener.enabled = false;
+            Sounds.FindAudioListener();
+            Assert.Contains((AudioListener[])Object.FindObjectsOfType(typeof(AudioListener)), l => l.enabled);
         }
     }
 }

@@ -33,7 +33,8 @@ namespace BRARIRA.Tweens
 
         void OnEnable()
         {
-            // OnEnable mode replays from the start value on every enable and resets on disable.
+            // OnEnable mode replays from the start value on every enable, and stops and resets on
+            // disable.
             if (TweenWhen == EPlayWhen.OnEnable)
                 ResetToPlay();
         }
@@ -41,7 +42,10 @@ namespace BRARIRA.Tweens
         void OnDisable()
         {
             if (TweenWhen == EPlayWhen.OnEnable)
+            {
+                Stop();
                 ResetTween();
+            }
         }
 
         // Use this for initialization

@@ -32,9 +32,8 @@ namespace BRARIRA.Tweens
 
         public override void ResetTween()
         {
-            // Resets localPosition while Play drives anchoredPosition3D; the two match only for
-            // some anchor setups.
-            transform.localPosition = Original;
+            // Resets the anchored position that Play drives.
+            _rect.anchoredPosition3D = Original;
         }
 
         public override Tweener Play()

@@ -54,9 +54,9 @@ namespace BRARIRA.Tweens
         {
             for (int i = 0; i < Tweens.Length; i++)
             {
-                // Delays needs at least as many entries as Tweens, or this throws
-                // IndexOutOfRangeException.
-                Tweens[i].Delay = Delays[i];
+                // A tween past the end of Delays keeps its own delay.
+                if (i < Delays.Length)
+                    Tweens[i].Delay = Delays[i];
                 Tweens[i].Play();
             }
         }
