@@ -55,8 +55,8 @@ public class GCloudManager : MonoSingleton<GCloudManager>
         GCloudVoiceMode state = (GCloudVoiceMode)_state;
         if (_voiceEngine == null)
         {
-            // Lazy start builds the open ID from CharID, so PlayerData must already hold the
-            // character before this runs.
+            // Lazy start builds the open ID from CharID, as TestingMic does, so PlayerData must
+            // already hold the character before this runs.
             Initialize("dorvator" + PlayerData.Instance.CharID.ToString(), _appID, _appKey);
         }
 		_voiceEngine.SetMode(state);
@@ -86,7 +86,7 @@ public class GCloudManager : MonoSingleton<GCloudManager>
     {
         if (_voiceEngine != null)
         {
-            int result = _voiceEngine.QuitRoom(roomName, 15000);
+            int result = _voiceEngine.QuitRoom(roomName, timeOut);
         }
     }
 
@@ -117,7 +117,10 @@ public class GCloudManager : MonoSingleton<GCloudManager>
     /// </summary>
     public void CloseMic()
     {
-        int result = _voiceEngine.CloseMic();
+        if (_voiceEngine != null)
+        {
+            int result = _voiceEngine.CloseMic();
+        }
     }
 
     /// <summary>
@@ -125,7 +128,10 @@ public class GCloudManager : MonoSingleton<GCloudManager>
     /// </summary>
     public void OpenSpeaker()
     {
-        int result = _voiceEngine.OpenSpeaker();
+        if (_voiceEngine != null)
+        {
+            int result = _voiceEngine.OpenSpeaker();
+        }
     }
 
     /// <summary>
@@ -133,7 +139,10 @@ public class GCloudManager : MonoSingleton<GCloudManager>
     /// </summary>
     public void CloseSpeaker()
     {
-        int result = _voiceEngine.CloseSpeaker();
+        if (_voiceEngine != null)
+        {
+            int result = _voiceEngine.CloseSpeaker();
+        }
     }
 
     /// <summary>
@@ -143,7 +152,7 @@ public class GCloudManager : MonoSingleton<GCloudManager>
     {
         if (_voiceEngine == null)
         {
-            Initialize(PlayerData.Instance.CharID.ToString(), _appID, _appKey);
+            Initialize("dorvator" + PlayerData.Instance.CharID.ToString(), _appID, _appKey);
         }
         if (_voiceEngine == null)
         {

@@ -23,6 +23,9 @@ public class LocationIPManager : MonoSingleton<LocationIPManager>
         StartCoroutine(GetAddressForIP(ipAddress, delegate (string str)
         {
             LocationAddress = str;
+            // The lookup ends after this method returns: the result goes to _onFinished.
+            if (_onFinished != null)
+                _onFinished(str);
             return;
         }));
         return LocationAddress;
@@ -34,6 +37,9 @@ public class LocationIPManager : MonoSingleton<LocationIPManager>
         StartCoroutine(GetCityForIP(ipAddress, delegate (string str)
         {
             LocationAddress = str;
+            // The lookup ends after this method returns: the result goes to _onFinished.
+            if (_onFinished != null)
+                _onFinished(str);
             return;
         }));
         return LocationAddress;
@@ -63,6 +69,7 @@ public class LocationIPManager : MonoSingleton<LocationIPManager>
         }
         // The raw response text is passed on here without checking that a callback was given.
         _onFinished(www.text);
+        www.Dispose();
     }
 
     /// <summary>
@@ -88,49 +95,51 @@ public class LocationIPManager : MonoSingleton<LocationIPManager>
         }
 
         string jsonData = www.text;
+        www.Dispose();
         // Only the city from the parsed response is handed to the callback.
         var result = JsonUtility.FromJson<AddressForQueryIPFromBaidu>(jsonData);
         if (_onFinished != null)
-            _onFinished(result.content.address_Detail.city);
+            _onFinished(result.content.address_detail.city);
     }
 
 #region json类型
     /// <summary>
-    /// Nested types mirror the response layout: content holds address_Detail and point.
+    /// Nested types mirror the response layout: content holds address_detail and point. The
+    /// engine's JSON reader fills public fields only, by their exact names.
     /// </summary>
     [System.Serializable]
     public class AddressForQueryIPFromBaidu
     {
-        public string address { get; set; }
-        public Content content { get; set; }
-        public string status { get; set; }
+        public string address;
+        public Content content;
+        public string status;
     }
 
     [System.Serializable]
     public class Content
     {
-        public string address { get; set; }
-        public Address_Detail address_Detail { get; set; }
-        public Point point { get; set; }
+        public string address;
+        public Address_Detail address_detail;
+        public Point point;
     }
 
     [System.Serializable]
     public class Address_Detail
     {
-        public string city { get; set; }
-        public string city_Code { get; set; }
-        public string district { get; set; }
-        public string province { get; set; }
-        public string street { get; set; }
-        public string street_Number { get; set; }
+        public string city;
+        public string city_Code;
+        public string district;
+        public string province;
+        public string street;
+        public string street_Number;
     }
 
 
     [System.Serializable]
     public class Point
     {
-        public string x { get; set; }
-        public string y { get; set; }
+        public string x;
+        public string y;
     }
 #endregion
 }

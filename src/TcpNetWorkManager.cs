@@ -62,7 +62,9 @@ public class TcpNetWorkManager : MonoSingleton<TcpNetWorkManager>
             return;
         }
         _tcpClient[name].Connect();
-        _tcpClients.Add(_tcpClient[name]);
+        // A session connected again is updated once a frame, and DisConnect drops it for good.
+        if (!_tcpClients.Contains(_tcpClient[name]))
+            _tcpClients.Add(_tcpClient[name]);
     }
 
     /// <summary>

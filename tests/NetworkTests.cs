@@ -123,6 +123,8 @@ namespace Game.Tests
             Tcp.CreateSession(3, "127.0.0.1", port);
             Tcp.Connect(3);
             Assert.Equal(new object[] { "OnConnectError", 3L }, Last("TcpNetwork"));
+            new TcpClientSession("127.0.0.1", port, 5, new GameNetworkEvent()).ReConnect();
+            Assert.Equal(new object[] { "OnConnectError", 5L }, Last("TcpNetwork"));
 
             listener = Listen(out port);
             Tcp.CreateSession(4, "127.0.0.1", port);

@@ -197,7 +197,8 @@ namespace Game.Tests
             var answers = new List<string>();
 
             location.StartCoroutine(location.GetAddressForIP("1.2.3.4", s => answers.Add(s)));
-            location.StartCoroutine(location.GetCityForIP("5.6.7.8", s => answers.Add(s)));
+            location._onFinished = s => answers.Add(s);
+            Assert.Equal("", location.GetCityForIP("5.6.7.8"));
             EngineHost.RunUntil(() => answers.Count == 2, 60);
             Assert.Contains("Chengdu", answers);
             Assert.Contains(answers, a => a.StartsWith("{\"address\":\"CN|5.6.7.8\""));

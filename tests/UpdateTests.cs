@@ -84,17 +84,23 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void UnreachableServerFailsTheApkCheck()
+        public void UnreachableServerFailsTheApkCheckAndASecondInitLeavesTheRunningOneAlone()
         {
             World.Reset();
             GlobalConst.DLCURL = "http://127.0.0.1:1/";
-            int success = 0, error = 0;
+            int success = 0, error = 0, refused = 0;
 
-            Assert.True(APKUpdateSystem.Instance.Init(() => success++, () => error++));
+            foreach (var init in new Func<Action, Action, bool>[] { ReleaseFileSystem.Instance.Init, HotUpdateSystem.Instance.Init, APKUpdateSystem.Instance.Init })
+            {
+                Assert.True(init(() => success++, () => error++));
+                Assert.False(init(() => success++, () => refused++));
+            }
+            Assert.Equal(0, error);
             EngineHost.RunUntil(() => error > 0, 300);
 
             Assert.Equal(0, success);
             Assert.Equal(1, error);
+            Assert.Equal(3, refused);
         }
 
         [Fact]

@@ -19,7 +19,9 @@ namespace TelleTix
 		{
 			if(!base.Init(vSuccessCall, vError))
 			{
-				Fail();
+				// The refused caller hears of it; the running check goes on.
+				if (vError != null)
+					vError();
 				return false;
 			}
 

@@ -24,7 +24,9 @@ namespace TelleTix
 		{
 			if (!base.Init(vSuccessCall, vError))
 			{
-				Fail();
+				// The refused caller hears of it; the running one goes on.
+				if (vError != null)
+					vError();
 				return false;
 			}
 			// When DLC or asset-bundle mode is off, the update counts as done at once; the false

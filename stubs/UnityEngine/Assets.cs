@@ -395,13 +395,14 @@ namespace UnityEngine
         public void Dispose() { EngineHost.pending.Remove(this); }
     }
 
-    /// <summary>Fills the public fields and properties of T from JSON.</summary>
+    /// <summary>Fills the public fields and properties of T from JSON; names match case-sensitively,
+    /// as in the engine.</summary>
     public static class JsonUtility
     {
         public static T FromJson<T>(string json)
         {
             return System.Text.Json.JsonSerializer.Deserialize<T>(json,
-                new System.Text.Json.JsonSerializerOptions { IncludeFields = true, PropertyNameCaseInsensitive = true });
+                new System.Text.Json.JsonSerializerOptions { IncludeFields = true });
         }
     }
 

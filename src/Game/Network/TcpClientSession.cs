@@ -123,6 +123,7 @@ namespace Game.Network
             {
                 UnityEngine.Debug.Log(we.Message);
                 NetworkDebug.Debug.Log(LogerType.ERROR, we.Message);
+                CloseConnect();
                 ChangeStatus(SESSION_STATUS.CONNECT_FAILED_CONNECT_ERROR);
             }
 
@@ -133,8 +134,9 @@ namespace Game.Network
         {
             try
             {
-                // Status is set to RE_CONNECT first so the later CONNECT_SUCCESS raises
-                // OnReConnect instead of OnConnect.
+                // The old socket is closed, and status is set to RE_CONNECT so the later
+                // CONNECT_SUCCESS raises OnReConnect instead of OnConnect.
+                CloseConnect();
                 ChangeStatus(SESSION_STATUS.RE_CONNECT);
                 Connect();
             }
@@ -163,11 +165,14 @@ namespace Game.Network
         {
             try
             {
-                // Shutdown is followed by dropping the reference; received bytes still buffered
-                // are discarded so a new connection starts from a clean stream.
+                // Shutdown, for a socket that is connected, is followed by closing it and dropping
+                // the reference; received bytes still buffered are discarded so a new connection
+                // starts from a clean stream.
                 if (_socket != null)
                 {
-                    _socket.Shutdown(SocketShutdown.Both);
+                    if (_socket.Connected)
+                        _socket.Shutdown(SocketShutdown.Both);
+                    _socket.Close();
                     _socket = null;
                     _receiveBuff.Clear();
                 }
