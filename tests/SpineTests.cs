@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Assets.Common;
 using LuaFramework;
 using Spine.Unity;
@@ -48,9 +50,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void QueuePlaysByPriorityAndFallsBackToTheLastLoop()
+        public void QueuePlaysByPriorityFromTheFirstFrameAndFallsBackToTheLastLoop()
         {
-            World.Start();
+            World.Reset();
+            Player.Program.BuildScene();
             GameObject go = Skeleton();
             var spine = new SpineBase(go, "hero", Vector3.one, Color.white, false, 0);
             var log = new List<string>();
@@ -74,6 +77,12 @@ namespace Game.Tests
 
             Assert.Equal("idle", Current(go));
             Assert.Equal(new[] { "start idle", "idle step", "end idle", "start attack", "end attack", "start idle" }, log);
+
+            spine.ReplaceAnimation("jump", true);
+            spine.PushAnimation("hit", false, 0, 5);
+            EngineHost.Frames(45);
+            Assert.Equal("jump", Current(go));
+            Assert.Null(go.GetComponent<SkeletonAnimation>().state.GetCurrent(1));
         }
 
         static IEnumerable<string> Queue(SpineBase spine)
@@ -123,6 +132,27 @@ namespace Game.Tests
             EngineHost.Frames(30);
             Assert.False(spine.Get_IsPlaying);
             Assert.Equal(0, spine.GetAnimationCount());
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static WeakReference DestroyedWrapper()
+        {
+            GameObject go = Skeleton();
+            var spine = new SpineBase(go, "hero", Vector3.one, Color.white, false, 0);
+            spine.PushAnimation("idle", true, 0, 1);
+            UnityEngine.Object.Destroy(go);
+            return new WeakReference(spine);
+        }
+
+        [Fact]
+        public void AWrapperIsReleasedOnceItsSkeletonIsDestroyed()
+        {
+            World.Start();
+            WeakReference spine = DestroyedWrapper();
+            EngineHost.Frame();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.False(spine.IsAlive);
         }
 
         [Fact]

@@ -45,7 +45,12 @@ namespace SuperSpine {
 		protected bool _isFight;
 		protected float _durationTime = 0;
 		protected bool _isPause = false;
-		protected float _curStartTime;
+		/// <summary>
+		/// Game time the front animation started at; below zero until one starts, as the first frame
+		/// runs at time zero.
+		/// </summary>
+		protected float _curStartTime = -1;
+		protected float _pauseStartTime;
 		protected bool _isLock = false;
 		protected int _spineSort = 0;
 		/// <summary>
@@ -90,9 +95,8 @@ namespace SuperSpine {
 		/// 析构函数
 		/// </summary>
 		~SpineBase() {
-			// Runs on the finalizer thread at garbage collection time, so the unregister and the
-			// Destroy happen at an unpredictable moment and not when the owner stops using the
-			// object.
+			// Runs on the finalizer thread at garbage collection time, and only for a wrapper that
+			// AnimationUpdate has not released; one whose skeleton is destroyed releases itself there.
 			if (_isFight) {
 				Assets.Common.Scheduler.Instance.RemoveUpdator(AnimationUpdate);
 			}
@@ -142,7 +146,7 @@ namespace SuperSpine {
 		/// <summary>
 		/// 动画驱动
 		/// </summary>
-		protected internal virtual void AnimationUpdate() {
+		protected virtual void AnimationUpdate() {
 			AnimationUpdate(0);
 		}
 
@@ -150,8 +154,15 @@ namespace SuperSpine {
 		/// 动画驱动
 		/// </summary>
 		protected virtual void AnimationUpdate(int vTime) {
-			// While paused, elapsed real time still counts, so the current animation may end at
-			// once after unpausing.
+			// A skeleton that its owner destroyed, or that was never there, releases the wrapper
+			// here on the main thread: off the Scheduler, with nothing left for the finalizer.
+			if (_skeletonAnimation == null) {
+				Assets.Common.Scheduler.Instance.RemoveUpdator(AnimationUpdate);
+				GC.SuppressFinalize(this);
+				return;
+			}
+			// While paused the skeleton stands still, and SetPauseStatus moves the start time on by
+			// the paused time, so the current animation resumes where it stopped.
 			if (_isPause) {
 				return;
 			}
@@ -167,9 +178,9 @@ namespace SuperSpine {
 
 			float vTiemNow = Time.time;
 			// Elapsed time is scaled by the speed before it is compared to the clip length; with
-			// speed 2 and a 1.5 s clip the swap happens after 0.75 s. A start time of zero means
+			// speed 2 and a 1.5 s clip the swap happens after 0.75 s. A start time below zero means
 			// nothing has started yet, so the check is skipped.
-			if (_curStartTime != 0 && (vTiemNow - _curStartTime) * Get_AnimationSpeed >= _durationTime) {
+			if (_curStartTime >= 0 && (vTiemNow - _curStartTime) * Get_AnimationSpeed >= _durationTime) {
 				if (_listAnimation.Count > 0) {
 					if (EndEvent != null)
 						EndEvent(_listAnimation[0].Name);
@@ -267,8 +278,9 @@ namespace SuperSpine {
 			if (!CheckIsHaveAnimation(vAnimationName)) {
 				return false;
 			}
-			// Track index and priority are fixed at 1, while playback uses track 0.
-			AnimationBaseInfos vNewAnimationInfo = new AnimationBaseInfos(vAnimationName, vIsLoop, 1, 1);
+			// Stored on track 0, where it plays, so a replay as the fallback takes the same track;
+			// priority is fixed at 1.
+			AnimationBaseInfos vNewAnimationInfo = new AnimationBaseInfos(vAnimationName, vIsLoop, 0, 1);
 			// The front entry ends and its place is taken directly; the rest of the queue stays
 			// after the new animation.
 			if (_listAnimation != null && _listAnimation.Count > 0) {
@@ -335,7 +347,16 @@ namespace SuperSpine {
 		/// 设置停止状态
 		/// </summary>
 		public virtual void SetPauseStatus(bool vIsPause = false) {
+			if (vIsPause && !_isPause) {
+				_pauseStartTime = Time.time;
+			}
+			else if (!vIsPause && _isPause && _curStartTime >= 0) {
+				_curStartTime += Time.time - _pauseStartTime;
+			}
 			_isPause = vIsPause;
+			if (_skeletonAnimation != null) {
+				_skeletonAnimation.timeScale = _isPause ? 0 : Get_AnimationSpeed;
+			}
 		}
 
 		/// <summary>
@@ -358,6 +379,7 @@ namespace SuperSpine {
 		/// 设置人物的整体变色
 		/// </summary>
 		public virtual void SetColor(Color vColor) {
+			_curColor = vColor;
 			if (_skeletonAnimation != null) {
 				Spine.Slot tmpSlot;
 				// The new Color has alpha 1, but the loop replaces it with each slot's own alpha,
@@ -534,7 +556,7 @@ namespace SuperSpine {
 		public bool Get_IsPlaying {
 			get {
 				// True once an animation has started and while its scaled duration has not passed.
-				return (_curStartTime != 0) && ((Time.time - _curStartTime) * Get_AnimationSpeed < _durationTime);
+				return (_curStartTime >= 0) && ((Time.time - _curStartTime) * Get_AnimationSpeed < _durationTime);
 			}
 		}
 

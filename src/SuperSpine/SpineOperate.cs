@@ -115,9 +115,9 @@ namespace SuperSpine {
 		public void SetCharacterColor(Color vColor) {
 			var mesh = _skeletonAnimation.transform.GetComponent<MeshRenderer>();
 			if (mesh != null) {
-				// Each call clones the material, so repeated calls leave a new material instance
-				// behind each time.
+				// Each call clones the material and destroys the instance it replaces.
 				Material newMat = new Material(mesh.material);
+				GameObject.Destroy(mesh.material);
 				mesh.material = newMat;
 				mesh.material.SetColor("_Color", vColor);
 				newMat.name = Time.time.ToString();
@@ -314,13 +314,12 @@ namespace SuperSpine {
 		/// 加载单个骨骼
 		/// </summary>
 		private void CreateSingleSpine(int vKey, string vResName, Color vInitColor, bool vIsFight) {
-			// The old child is no longer updated and its GameObject is destroyed at once; the key
-			// stays empty until the request returns.
+			// The old child's GameObject is destroyed at once, and the child releases itself at its
+			// next update; the key stays empty until the request returns.
 			if (!string.IsNullOrEmpty(vResName)) {
 				if (_dicChildSpine.ContainsKey(vKey)) {
 					SpineBase vOldSpine = _dicChildSpine[vKey];
 					if (vOldSpine != null) {
-						Assets.Common.Scheduler.Instance.RemoveUpdator(vOldSpine.AnimationUpdate);
 						if (vOldSpine.Get_SkeletonAnimation != null) {
 							GameObject.Destroy(vOldSpine.Get_SkeletonAnimation.gameObject);
 						}
