@@ -19,9 +19,6 @@ namespace TelleTix
 		{
 			if(!base.Init(vSuccessCall, vError))
 			{
-				// The refused caller hears of it; the running check goes on.
-				if (vError != null)
-					vError();
 				return false;
 			}
 

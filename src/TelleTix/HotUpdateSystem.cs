@@ -24,9 +24,6 @@ namespace TelleTix
 		{
 			if (!base.Init(vSuccessCall, vError))
 			{
-				// The refused caller hears of it; the running one goes on.
-				if (vError != null)
-					vError();
 				return false;
 			}
 			// When DLC or asset-bundle mode is off, the update counts as done at once; the false

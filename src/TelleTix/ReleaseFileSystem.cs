@@ -24,9 +24,6 @@ namespace TelleTix
 		{
 			if (!base.Init(vSuccessCall, vError))
 			{
-				// The refused caller hears of it; the running one goes on.
-				if (vError != null)
-					vError();
 				return false;
 			}
 			// Same gate as the hot update: when it is off, Success is called and false is

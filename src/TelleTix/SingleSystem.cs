@@ -16,10 +16,13 @@ namespace TelleTix
 
 		public virtual bool Init(System.Action vSuccessCall,System.Action vError)
 		{
-			// A second Init before Success or Fail is refused and logged.
+			// A second Init before Success or Fail is refused and logged; the refused caller hears
+			// of it through its own error, and the running one goes on.
 			if (isInit)
 			{
 				MDebug.LogError("SingleSystem cant init repeate");
+				if (vError != null)
+					vError();
 				return false;
 			}
 			isInit = true;
