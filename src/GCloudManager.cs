@@ -185,7 +185,7 @@ public class GCloudManager : MonoSingleton<GCloudManager>
 
 		if (OnJoinRoomComplete != null)
 		{
-			OnJoinRoomComplete((IGCloudVoice.GCloudVoiceCompleteCode)code, roomName, memberID);
+			OnJoinRoomComplete(code, roomName, memberID);
 		}
 
         // The script layer receives the code as an int. Quit and member-voice events are not

@@ -117,7 +117,7 @@ public class ResourceManager : Singleton<ResourceManager>
     {
         GameObject prefab = LoadAsset<GameObject>(folder, path, isNeedKeepRefer);
         if (onLoaded != null)
-            onLoaded(prefab != null ? (GameObject)Object.Instantiate(prefab) : null);
+            onLoaded(prefab != null ? Object.Instantiate(prefab) : null);
     }
 
     public void RequestImage(string assetName, Object assetOwner, Action<Texture> onResourceLoaded, bool isNeedKeepRefer)

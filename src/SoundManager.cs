@@ -90,7 +90,7 @@ public class SoundManager : MonoSingleton<SoundManager>
     public void PlayLoop(AudioItem audioItem, float fadeTime)
     {
         // A null item or a missing clip is ignored with no error.
-        if (audioItem == null || (UnityEngine.Object)audioItem.clip == null)
+        if (audioItem == null || audioItem.clip == null)
         {
             return;
         }
@@ -99,7 +99,7 @@ public class SoundManager : MonoSingleton<SoundManager>
 
     public void PlayNarrator(AudioItem audioItem, ESourcePointType type = ESourcePointType.None)
     {
-        if (audioItem == null || (UnityEngine.Object)audioItem.clip == null)
+        if (audioItem == null || audioItem.clip == null)
         {
             return;
         }
@@ -196,7 +196,7 @@ public class SoundManager : MonoSingleton<SoundManager>
 
     public void StopLoop(AudioItem audioItem, float fadeTime)
     {
-        if (audioItem == null || (UnityEngine.Object)audioItem.clip == null)
+        if (audioItem == null || audioItem.clip == null)
         {
             return;
         }

@@ -107,7 +107,7 @@ public class UITweenManager
         var tweener = trans.DOLocalMove(tarPos, time).SetEase(ease);
         if (callBack != null)
         {
-            tweener.OnComplete(new TweenCallback(callBack));
+            tweener.OnComplete(callBack);
         }
     }
 
@@ -116,7 +116,7 @@ public class UITweenManager
         var tweener = trans.DOLocalMoveX(x, time).SetEase(ease);
         if (callBack != null)
         {
-            tweener.OnComplete(new TweenCallback(callBack));
+            tweener.OnComplete(callBack);
         }
     }
 
@@ -224,7 +224,7 @@ public class UITweenManager
         // Only half the time is used, so the default 3 seconds gives a 1.5 second tween.
         var tween = trans.DOScale(Vector3.one * rate, time / 2).SetEase(type);
         if (callBack != null)
-            tween.OnComplete(new TweenCallback(callBack));
+            tween.OnComplete(callBack);
     }
 
     /// <summary>
@@ -274,7 +274,7 @@ public class UITweenManager
         var tweener = img.DOFade(endAlpha, timer);
         if (callBack != null)
         {
-            tweener.OnComplete(new TweenCallback(callBack));
+            tweener.OnComplete(callBack);
         }
     }
 

@@ -83,7 +83,7 @@ namespace Game.Tests
             var toggle = go.AddComponent<UIToggleButton>();
             toggle.mOn = Child<CanvasGroup>(toggle, "on");
             toggle.mOff = Child<CanvasGroup>(toggle, "off");
-            toggle.mSlider = (RectTransform)Child<Image>(toggle, "slider").rectTransform;
+            toggle.mSlider = Child<Image>(toggle, "slider").rectTransform;
             toggle.mSlideTo = 100;
             go.SetActive(true);
             return toggle;

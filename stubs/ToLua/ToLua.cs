@@ -137,7 +137,7 @@ namespace LuaInterface
         static Array TableToArray(IntPtr L, int stackPos, Type element)
         {
             var lua = Lua(L);
-            int n = (int)lua.RawLen(stackPos);
+            int n = lua.RawLen(stackPos);
             var array = Array.CreateInstance(element, n);
             for (int i = 1; i <= n; i++)
             {

@@ -318,7 +318,7 @@ namespace UnityEngine
             {
                 var tex = new Texture2D(1, 1) { name = n };
                 if (!tex.LoadImage(data)) return null;
-                return type == typeof(Sprite) ? (Object)new Sprite { name = n, texture = tex } : tex;
+                return type == typeof(Sprite) ? new Sprite { name = n, texture = tex } : tex;
             }
             return null;
         }

@@ -43,7 +43,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target) { }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original, null); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate(original, null); }
 
         public static Object Instantiate(Object original) { return Instantiate(original, null); }
 
