@@ -86,7 +86,7 @@ public class GCloudManager : MonoSingleton<GCloudManager>
     {
         if (_voiceEngine != null)
         {
-            int result = _voiceEngine.QuitRoom(roomName, timeOut);
+            _voiceEngine.QuitRoom(roomName, timeOut);
         }
     }
 
@@ -97,7 +97,7 @@ public class GCloudManager : MonoSingleton<GCloudManager>
     {
         if (_voiceEngine != null)
         {
-            int result = _voiceEngine.JoinNationalRoom(roomName, type, timeOut);
+            _voiceEngine.JoinNationalRoom(roomName, type, timeOut);
         }
     }
 
@@ -108,7 +108,7 @@ public class GCloudManager : MonoSingleton<GCloudManager>
     {
         if (_voiceEngine != null)
         {
-            int result = _voiceEngine.OpenMic();
+            _voiceEngine.OpenMic();
         }
     }
 
@@ -119,7 +119,7 @@ public class GCloudManager : MonoSingleton<GCloudManager>
     {
         if (_voiceEngine != null)
         {
-            int result = _voiceEngine.CloseMic();
+            _voiceEngine.CloseMic();
         }
     }
 
@@ -130,7 +130,7 @@ public class GCloudManager : MonoSingleton<GCloudManager>
     {
         if (_voiceEngine != null)
         {
-            int result = _voiceEngine.OpenSpeaker();
+            _voiceEngine.OpenSpeaker();
         }
     }
 
@@ -141,7 +141,7 @@ public class GCloudManager : MonoSingleton<GCloudManager>
     {
         if (_voiceEngine != null)
         {
-            int result = _voiceEngine.CloseSpeaker();
+            _voiceEngine.CloseSpeaker();
         }
     }
 

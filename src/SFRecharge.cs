@@ -36,8 +36,7 @@ public class SFRecharge : MonoSingleton<SFRecharge>
     /// </summary>
     public static int ConvertPixelToPoint(float pixel, bool width)
     {
-        int result = (int)pixel;
-        return result;
+        return (int)pixel;
     }
 
     public void SetInsets(int left, int top, int right, int bottom)

@@ -99,7 +99,7 @@ public class UITweenManager
 
     public static void Rotate(Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
     {       
-        Tweener tweener = target.DOLocalRotate(endValue, duration, mode).SetEase(Ease.Linear);
+        target.DOLocalRotate(endValue, duration, mode).SetEase(Ease.Linear);
     }
 
     public static void MoveTo(Transform trans, Vector3 tarPos, float time, Ease ease = Ease.OutBack, TweenCallback callBack = null)
@@ -123,7 +123,7 @@ public class UITweenManager
     public static void MoveIn(Transform trans, Vector3 frmV3, float time)
     {
         // From() starts the object at frmV3 and moves it back to where it stands now.
-        Tween tween = trans.DOLocalMove(frmV3, time).From().SetEase(Ease.OutBack);
+        trans.DOLocalMove(frmV3, time).From().SetEase(Ease.OutBack);
     }
 
     public static void MoveIn(RectTransform trans, float time, int dir = 0)
@@ -148,7 +148,7 @@ public class UITweenManager
 
         }
 
-        Tween tween = trans.DOLocalMove(frmV3, time).From().SetEase(Ease.OutBounce);
+        trans.DOLocalMove(frmV3, time).From().SetEase(Ease.OutBounce);
     }
 
     /// <summary>
@@ -161,12 +161,12 @@ public class UITweenManager
     {
         // Cleared first so the typed text builds up from empty instead of from the old text.
         text.text = string.Empty;
-        Tweener tween = text.DOText(msg, time).SetEase(Ease.Linear);
+        text.DOText(msg, time).SetEase(Ease.Linear);
     }
 
     public static void ChangeImageColor(Image img, Color color, float time)
     {
-        Tweener tween = img.DOColor(color, time);
+        img.DOColor(color, time);
     }
 
     public static void StopTween(Transform trans)
@@ -249,8 +249,8 @@ public class UITweenManager
         // Grows from nothing while it moves; the fade to clear and then the callback start only
         // after the move ends.
         transTF.localScale = Vector3.zero;
-        var t1 = transTF.DOScale(endSize, tSize).SetEase(Ease.InQuad);
-        var t2 = transTF.DOLocalMove(endPos, tPos).SetEase(Ease.InOutQuad).OnComplete(delegate ()
+        transTF.DOScale(endSize, tSize).SetEase(Ease.InQuad);
+        transTF.DOLocalMove(endPos, tPos).SetEase(Ease.InOutQuad).OnComplete(delegate ()
         {
             img.DOColor(Color.clear, 0.5f).OnComplete(callBack);
         });

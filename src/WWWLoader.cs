@@ -11,14 +11,13 @@ public class WWWLoader : MonoSingleton<WWWLoader> {
     /// Headers are built once per instance and sent with every request.
     /// </summary>
     public WWWLoader() {
-        var temp = new Dictionary<string, string>();
-        temp.Add("Cache-Control", "no-cache");
-        temp.Add("User-Agent", "Mozilla/5.0 (Macintosh; Intel Mac OS X 10_12_3) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/56.0.2924.87 Safari/537.36");
-        temp.Add("Postman-Token", "163476fc-5220-d299-7b91-8fbe5fa24cad");
-        temp.Add("Accept", "*/*");
-        temp.Add("Accept-Encoding", "gzip, deflate, sdch");
-        temp.Add("Accept-Language", "en-US,en;q=0.8,ja;q=0.6");
-        headers = temp;
+        headers = new Dictionary<string, string>();
+        headers.Add("Cache-Control", "no-cache");
+        headers.Add("User-Agent", "Mozilla/5.0 (Macintosh; Intel Mac OS X 10_12_3) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/56.0.2924.87 Safari/537.36");
+        headers.Add("Postman-Token", "163476fc-5220-d299-7b91-8fbe5fa24cad");
+        headers.Add("Accept", "*/*");
+        headers.Add("Accept-Encoding", "gzip, deflate, sdch");
+        headers.Add("Accept-Language", "en-US,en;q=0.8,ja;q=0.6");
     }
 
     public void Load(string url, System.Action<WWW> loaded , System.Action<WWW> error)

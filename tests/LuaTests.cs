@@ -153,7 +153,7 @@ namespace Game.Tests
         {
             World.Start();
             World.RunLua("Helpers.lua", Helpers);
-            var panel = new GameObject("panel").AddComponent<StartPaiTest>();
+            new GameObject("panel").AddComponent<StartPaiTest>();
             EngineHost.Frame();
             Assert.Equal(new object[] { "StartTest" }, Call("Last", "MjTest"));
 

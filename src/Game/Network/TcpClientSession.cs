@@ -243,7 +243,7 @@ namespace Game.Network
                 // exception, including a null socket, counts as disconnected.
                 return !(_socket.Poll(1, SelectMode.SelectRead) && _socket.Available == 0);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }
