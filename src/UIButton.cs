@@ -63,7 +63,7 @@ public class UIButton : Button {
     
     private void PlaySound() {
         if (string.IsNullOrEmpty(_btnSound)) {
-            _btnSound = "btn_click";
+            _btnSound = GlobalConst.SOUND_BTN_CLICK;
         }
         if (string.IsNullOrEmpty(_btnSound)) return;
         MonoSingleton<SoundManager>.Instance.PlayerSound(_btnSound);

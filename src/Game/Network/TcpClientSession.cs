@@ -315,11 +315,11 @@ namespace Game.Network
                 }
                 return true;
             }
-            if (_receiveBuff.Size < 16)
+            if (_receiveBuff.Size < MessageHeader.Size)
             {
                 return false;
             }
-            byte[] mBuf = _receiveBuff.Read(16);
+            byte[] mBuf = _receiveBuff.Read(MessageHeader.Size);
             _messageHdeader.BytesToMsgHeader(mBuf);
             if (_receiveBuff.Size < _messageHdeader.mPacketLen)
             {
