@@ -68,10 +68,10 @@ public class ResourceManagerWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
+			int count = LuaDLL.lua_gettop(L);
 			// Only a call with no arguments is accepted; New is called with a dot, so even a self
 			// argument counts and is refused.
-			if (num == 0)
+			if (count == 0)
 			{
 				ResourceManager obj = new ResourceManager();
 				ToLua.PushObject(L, obj);
@@ -158,8 +158,8 @@ public class ResourceManagerWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
-			if (num == 3)
+			int count = LuaDLL.lua_gettop(L);
+			if (count == 3)
 			{
 				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
 				Dictionary<string, int> objs = (Dictionary<string, int>)ToLua.CheckObject(L, 2, typeof(Dictionary<string, int>));
@@ -168,15 +168,15 @@ public class ResourceManagerWrap
 				resourceManager.LoadAndInstantiateObject(objs, onCompleted, true);
 				result = 0;
 			}
-			else if (num == 4)
+			else if (count == 4)
 			{
-				ResourceManager resourceManager2 = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
-				Dictionary<string, int> objs2 = (Dictionary<string, int>)ToLua.CheckObject(L, 2, typeof(Dictionary<string, int>));
-				Action onCompleted2 = (Action)ToLua.CheckDelegate<Action>(L, 3);
+				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
+				Dictionary<string, int> objs = (Dictionary<string, int>)ToLua.CheckObject(L, 2, typeof(Dictionary<string, int>));
+				Action onCompleted = (Action)ToLua.CheckDelegate<Action>(L, 3);
 				// luaL_checkboolean raises an error for nil, so a script cannot pass nil to get
 				// the default; it has to leave the argument out.
 				bool isNeedCreateGroup = LuaDLL.luaL_checkboolean(L, 4);
-				resourceManager2.LoadAndInstantiateObject(objs2, onCompleted2, isNeedCreateGroup);
+				resourceManager.LoadAndInstantiateObject(objs, onCompleted, isNeedCreateGroup);
 				result = 0;
 			}
 			else
@@ -303,8 +303,8 @@ public class ResourceManagerWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
-			if (num == 4)
+			int count = LuaDLL.lua_gettop(L);
+			if (count == 4)
 			{
 				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
 				string assetName = ToLua.CheckString(L, 2);
@@ -315,14 +315,14 @@ public class ResourceManagerWrap
 				resourceManager.RequestImage(assetName, assetOwner, onResourceLoaded, false);
 				result = 0;
 			}
-			else if (num == 5)
+			else if (count == 5)
 			{
-				ResourceManager resourceManager2 = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
-				string assetName2 = ToLua.CheckString(L, 2);
-				UnityEngine.Object assetOwner2 = (UnityEngine.Object)ToLua.CheckObject<UnityEngine.Object>(L, 3);
-				Action<UnityEngine.Texture> onResourceLoaded2 = (Action<UnityEngine.Texture>)ToLua.CheckDelegate<Action<UnityEngine.Texture>>(L, 4);
+				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
+				string assetName = ToLua.CheckString(L, 2);
+				UnityEngine.Object assetOwner = (UnityEngine.Object)ToLua.CheckObject<UnityEngine.Object>(L, 3);
+				Action<UnityEngine.Texture> onResourceLoaded = (Action<UnityEngine.Texture>)ToLua.CheckDelegate<Action<UnityEngine.Texture>>(L, 4);
 				bool isNeedKeepRefer = LuaDLL.luaL_checkboolean(L, 5);
-				resourceManager2.RequestImage(assetName2, assetOwner2, onResourceLoaded2, isNeedKeepRefer);
+				resourceManager.RequestImage(assetName, assetOwner, onResourceLoaded, isNeedKeepRefer);
 				result = 0;
 			}
 			else
@@ -343,8 +343,8 @@ public class ResourceManagerWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
-			if (num == 4)
+			int count = LuaDLL.lua_gettop(L);
+			if (count == 4)
 			{
 				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
 				string assetName = ToLua.CheckString(L, 2);
@@ -354,14 +354,14 @@ public class ResourceManagerWrap
 				resourceManager.RequestSound(assetName, assetOwner, onResourceLoaded, true);
 				result = 0;
 			}
-			else if (num == 5)
+			else if (count == 5)
 			{
-				ResourceManager resourceManager2 = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
-				string assetName2 = ToLua.CheckString(L, 2);
-				UnityEngine.Object assetOwner2 = (UnityEngine.Object)ToLua.CheckObject<UnityEngine.Object>(L, 3);
-				Action<UnityEngine.AudioClip> onResourceLoaded2 = (Action<UnityEngine.AudioClip>)ToLua.CheckDelegate<Action<UnityEngine.AudioClip>>(L, 4);
+				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
+				string assetName = ToLua.CheckString(L, 2);
+				UnityEngine.Object assetOwner = (UnityEngine.Object)ToLua.CheckObject<UnityEngine.Object>(L, 3);
+				Action<UnityEngine.AudioClip> onResourceLoaded = (Action<UnityEngine.AudioClip>)ToLua.CheckDelegate<Action<UnityEngine.AudioClip>>(L, 4);
 				bool isNeedKeepRefer = LuaDLL.luaL_checkboolean(L, 5);
-				resourceManager2.RequestSound(assetName2, assetOwner2, onResourceLoaded2, isNeedKeepRefer);
+				resourceManager.RequestSound(assetName, assetOwner, onResourceLoaded, isNeedKeepRefer);
 				result = 0;
 			}
 			else
@@ -382,8 +382,8 @@ public class ResourceManagerWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
-			if (num == 3)
+			int count = LuaDLL.lua_gettop(L);
+			if (count == 3)
 			{
 				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
 				string effectPath = ToLua.CheckString(L, 2);
@@ -393,13 +393,13 @@ public class ResourceManagerWrap
 				resourceManager.RequestEffect(effectPath, onEffectLoaded, false);
 				result = 0;
 			}
-			else if (num == 4)
+			else if (count == 4)
 			{
-				ResourceManager resourceManager2 = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
-				string effectPath2 = ToLua.CheckString(L, 2);
-				Action<UnityEngine.GameObject> onEffectLoaded2 = (Action<UnityEngine.GameObject>)ToLua.CheckDelegate<Action<UnityEngine.GameObject>>(L, 3);
+				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
+				string effectPath = ToLua.CheckString(L, 2);
+				Action<UnityEngine.GameObject> onEffectLoaded = (Action<UnityEngine.GameObject>)ToLua.CheckDelegate<Action<UnityEngine.GameObject>>(L, 3);
 				bool isNeedKeepRefer = LuaDLL.luaL_checkboolean(L, 4);
-				resourceManager2.RequestEffect(effectPath2, onEffectLoaded2, isNeedKeepRefer);
+				resourceManager.RequestEffect(effectPath, onEffectLoaded, isNeedKeepRefer);
 				result = 0;
 			}
 			else
@@ -420,8 +420,8 @@ public class ResourceManagerWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
-			if (num == 3)
+			int count = LuaDLL.lua_gettop(L);
+			if (count == 3)
 			{
 				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
 				string rolePath = ToLua.CheckString(L, 2);
@@ -431,13 +431,13 @@ public class ResourceManagerWrap
 				resourceManager.RequestRole(rolePath, onRoleLoaded, true);
 				result = 0;
 			}
-			else if (num == 4)
+			else if (count == 4)
 			{
-				ResourceManager resourceManager2 = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
-				string rolePath2 = ToLua.CheckString(L, 2);
-				Action<UnityEngine.GameObject> onRoleLoaded2 = (Action<UnityEngine.GameObject>)ToLua.CheckDelegate<Action<UnityEngine.GameObject>>(L, 3);
+				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
+				string rolePath = ToLua.CheckString(L, 2);
+				Action<UnityEngine.GameObject> onRoleLoaded = (Action<UnityEngine.GameObject>)ToLua.CheckDelegate<Action<UnityEngine.GameObject>>(L, 3);
 				bool isNeedKeepRefer = LuaDLL.luaL_checkboolean(L, 4);
-				resourceManager2.RequestRole(rolePath2, onRoleLoaded2, isNeedKeepRefer);
+				resourceManager.RequestRole(rolePath, onRoleLoaded, isNeedKeepRefer);
 				result = 0;
 			}
 			else
@@ -458,8 +458,8 @@ public class ResourceManagerWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
-			if (num == 4)
+			int count = LuaDLL.lua_gettop(L);
+			if (count == 4)
 			{
 				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
 				string assetName = ToLua.CheckString(L, 2);
@@ -468,14 +468,14 @@ public class ResourceManagerWrap
 				resourceManager.RequestFont(assetName, assetOwner, onResourceLoaded, false);
 				result = 0;
 			}
-			else if (num == 5)
+			else if (count == 5)
 			{
-				ResourceManager resourceManager2 = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
-				string assetName2 = ToLua.CheckString(L, 2);
-				UnityEngine.Object assetOwner2 = (UnityEngine.Object)ToLua.CheckObject<UnityEngine.Object>(L, 3);
-				Action<UnityEngine.Font> onResourceLoaded2 = (Action<UnityEngine.Font>)ToLua.CheckDelegate<Action<UnityEngine.Font>>(L, 4);
+				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
+				string assetName = ToLua.CheckString(L, 2);
+				UnityEngine.Object assetOwner = (UnityEngine.Object)ToLua.CheckObject<UnityEngine.Object>(L, 3);
+				Action<UnityEngine.Font> onResourceLoaded = (Action<UnityEngine.Font>)ToLua.CheckDelegate<Action<UnityEngine.Font>>(L, 4);
 				bool isNeedKeepRefer = LuaDLL.luaL_checkboolean(L, 5);
-				resourceManager2.RequestFont(assetName2, assetOwner2, onResourceLoaded2, isNeedKeepRefer);
+				resourceManager.RequestFont(assetName, assetOwner, onResourceLoaded, isNeedKeepRefer);
 				result = 0;
 			}
 			else
@@ -496,8 +496,8 @@ public class ResourceManagerWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
-			if (num == 3)
+			int count = LuaDLL.lua_gettop(L);
+			if (count == 3)
 			{
 				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
 				string scenePath = ToLua.CheckString(L, 2);
@@ -505,13 +505,13 @@ public class ResourceManagerWrap
 				resourceManager.RequestScene(scenePath, onSceneLoaded, true);
 				result = 0;
 			}
-			else if (num == 4)
+			else if (count == 4)
 			{
-				ResourceManager resourceManager2 = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
-				string scenePath2 = ToLua.CheckString(L, 2);
-				Action<UnityEngine.GameObject> onSceneLoaded2 = (Action<UnityEngine.GameObject>)ToLua.CheckDelegate<Action<UnityEngine.GameObject>>(L, 3);
+				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
+				string scenePath = ToLua.CheckString(L, 2);
+				Action<UnityEngine.GameObject> onSceneLoaded = (Action<UnityEngine.GameObject>)ToLua.CheckDelegate<Action<UnityEngine.GameObject>>(L, 3);
 				bool isNeedKeepRefer = LuaDLL.luaL_checkboolean(L, 4);
-				resourceManager2.RequestScene(scenePath2, onSceneLoaded2, isNeedKeepRefer);
+				resourceManager.RequestScene(scenePath, onSceneLoaded, isNeedKeepRefer);
 				result = 0;
 			}
 			else
@@ -532,8 +532,8 @@ public class ResourceManagerWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
-			if (num == 3)
+			int count = LuaDLL.lua_gettop(L);
+			if (count == 3)
 			{
 				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
 				string resPath = ToLua.CheckString(L, 2);
@@ -541,13 +541,13 @@ public class ResourceManagerWrap
 				resourceManager.RequestAloneRes(resPath, onResLoaded, false);
 				result = 0;
 			}
-			else if (num == 4)
+			else if (count == 4)
 			{
-				ResourceManager resourceManager2 = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
-				string resPath2 = ToLua.CheckString(L, 2);
-				Action<UnityEngine.GameObject> onResLoaded2 = (Action<UnityEngine.GameObject>)ToLua.CheckDelegate<Action<UnityEngine.GameObject>>(L, 3);
+				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
+				string resPath = ToLua.CheckString(L, 2);
+				Action<UnityEngine.GameObject> onResLoaded = (Action<UnityEngine.GameObject>)ToLua.CheckDelegate<Action<UnityEngine.GameObject>>(L, 3);
 				bool isNeedKeepRefer = LuaDLL.luaL_checkboolean(L, 4);
-				resourceManager2.RequestAloneRes(resPath2, onResLoaded2, isNeedKeepRefer);
+				resourceManager.RequestAloneRes(resPath, onResLoaded, isNeedKeepRefer);
 				result = 0;
 			}
 			else
@@ -568,8 +568,8 @@ public class ResourceManagerWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
-			if (num == 3)
+			int count = LuaDLL.lua_gettop(L);
+			if (count == 3)
 			{
 				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
 				string viewPath = ToLua.CheckString(L, 2);
@@ -577,13 +577,13 @@ public class ResourceManagerWrap
 				resourceManager.RequestView(viewPath, onViewLoaded, false);
 				result = 0;
 			}
-			else if (num == 4)
+			else if (count == 4)
 			{
-				ResourceManager resourceManager2 = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
-				string viewPath2 = ToLua.CheckString(L, 2);
-				Action<UnityEngine.GameObject> onViewLoaded2 = (Action<UnityEngine.GameObject>)ToLua.CheckDelegate<Action<UnityEngine.GameObject>>(L, 3);
+				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
+				string viewPath = ToLua.CheckString(L, 2);
+				Action<UnityEngine.GameObject> onViewLoaded = (Action<UnityEngine.GameObject>)ToLua.CheckDelegate<Action<UnityEngine.GameObject>>(L, 3);
 				bool isNeedKeepRefer = LuaDLL.luaL_checkboolean(L, 4);
-				resourceManager2.RequestView(viewPath2, onViewLoaded2, isNeedKeepRefer);
+				resourceManager.RequestView(viewPath, onViewLoaded, isNeedKeepRefer);
 				result = 0;
 			}
 			else
@@ -604,8 +604,8 @@ public class ResourceManagerWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
-			if (num == 3)
+			int count = LuaDLL.lua_gettop(L);
+			if (count == 3)
 			{
 				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
 				string luaName = ToLua.CheckString(L, 2);
@@ -614,13 +614,13 @@ public class ResourceManagerWrap
 				resourceManager.RequestLua(luaName, onBundleLoaded, true);
 				result = 0;
 			}
-			else if (num == 4)
+			else if (count == 4)
 			{
-				ResourceManager resourceManager2 = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
-				string luaName2 = ToLua.CheckString(L, 2);
-				Action<UnityEngine.AssetBundle> onBundleLoaded2 = (Action<UnityEngine.AssetBundle>)ToLua.CheckDelegate<Action<UnityEngine.AssetBundle>>(L, 3);
+				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
+				string luaName = ToLua.CheckString(L, 2);
+				Action<UnityEngine.AssetBundle> onBundleLoaded = (Action<UnityEngine.AssetBundle>)ToLua.CheckDelegate<Action<UnityEngine.AssetBundle>>(L, 3);
 				bool isNeedKeepRefer = LuaDLL.luaL_checkboolean(L, 4);
-				resourceManager2.RequestLua(luaName2, onBundleLoaded2, isNeedKeepRefer);
+				resourceManager.RequestLua(luaName, onBundleLoaded, isNeedKeepRefer);
 				result = 0;
 			}
 			else
@@ -641,8 +641,8 @@ public class ResourceManagerWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
-			if (num == 4)
+			int count = LuaDLL.lua_gettop(L);
+			if (count == 4)
 			{
 				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
 				string assetName = ToLua.CheckString(L, 2);
@@ -651,14 +651,14 @@ public class ResourceManagerWrap
 				resourceManager.RequestSprite(assetName, assetOwner, onResourceLoaded, true);
 				result = 0;
 			}
-			else if (num == 5)
+			else if (count == 5)
 			{
-				ResourceManager resourceManager2 = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
-				string assetName2 = ToLua.CheckString(L, 2);
-				UnityEngine.Object assetOwner2 = (UnityEngine.Object)ToLua.CheckObject<UnityEngine.Object>(L, 3);
-				Action<UnityEngine.Sprite> onResourceLoaded2 = (Action<UnityEngine.Sprite>)ToLua.CheckDelegate<Action<UnityEngine.Sprite>>(L, 4);
+				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
+				string assetName = ToLua.CheckString(L, 2);
+				UnityEngine.Object assetOwner = (UnityEngine.Object)ToLua.CheckObject<UnityEngine.Object>(L, 3);
+				Action<UnityEngine.Sprite> onResourceLoaded = (Action<UnityEngine.Sprite>)ToLua.CheckDelegate<Action<UnityEngine.Sprite>>(L, 4);
 				bool isNeedKeepRefer = LuaDLL.luaL_checkboolean(L, 5);
-				resourceManager2.RequestSprite(assetName2, assetOwner2, onResourceLoaded2, isNeedKeepRefer);
+				resourceManager.RequestSprite(assetName, assetOwner, onResourceLoaded, isNeedKeepRefer);
 				result = 0;
 			}
 			else
@@ -700,19 +700,19 @@ public class ResourceManagerWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
-			if (num == 1)
+			int count = LuaDLL.lua_gettop(L);
+			if (count == 1)
 			{
 				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
 				// Omitting the flag gives the deferred form; pass true to unload immediately.
 				resourceManager.UnloadUnusedBundle(false);
 				result = 0;
 			}
-			else if (num == 2)
+			else if (count == 2)
 			{
-				ResourceManager resourceManager2 = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
+				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
 				bool isNowUnload = LuaDLL.luaL_checkboolean(L, 2);
-				resourceManager2.UnloadUnusedBundle(isNowUnload);
+				resourceManager.UnloadUnusedBundle(isNowUnload);
 				result = 0;
 			}
 			else
@@ -733,8 +733,8 @@ public class ResourceManagerWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
-			if (num == 2)
+			int count = LuaDLL.lua_gettop(L);
+			if (count == 2)
 			{
 				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
 				string bundleName = ToLua.CheckString(L, 2);
@@ -742,12 +742,12 @@ public class ResourceManagerWrap
 				resourceManager.RemoveBundle(bundleName, false);
 				result = 0;
 			}
-			else if (num == 3)
+			else if (count == 3)
 			{
-				ResourceManager resourceManager2 = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
-				string bundleName2 = ToLua.CheckString(L, 2);
+				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
+				string bundleName = ToLua.CheckString(L, 2);
 				bool isForceRemove = LuaDLL.luaL_checkboolean(L, 3);
-				resourceManager2.RemoveBundle(bundleName2, isForceRemove);
+				resourceManager.RemoveBundle(bundleName, isForceRemove);
 				result = 0;
 			}
 			else
@@ -768,8 +768,8 @@ public class ResourceManagerWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
-			if (num == 2)
+			int count = LuaDLL.lua_gettop(L);
+			if (count == 2)
 			{
 				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
 				// The whole array is converted up front, so one non-string element rejects the
@@ -780,12 +780,12 @@ public class ResourceManagerWrap
 				resourceManager.RemoveBundles(bundleNames, false);
 				result = 0;
 			}
-			else if (num == 3)
+			else if (count == 3)
 			{
-				ResourceManager resourceManager2 = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
-				string[] bundleNames2 = ToLua.CheckStringArray(L, 2);
+				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
+				string[] bundleNames = ToLua.CheckStringArray(L, 2);
 				bool isForceRemove = LuaDLL.luaL_checkboolean(L, 3);
-				resourceManager2.RemoveBundles(bundleNames2, isForceRemove);
+				resourceManager.RemoveBundles(bundleNames, isForceRemove);
 				result = 0;
 			}
 			else
@@ -912,10 +912,10 @@ public class ResourceManagerWrap
 		{
 			obj = ToLua.ToObject(L, 1);
 			ResourceManager resourceManager = (ResourceManager)obj;
-			bool b = resourceManager.aabbb;
+			bool aabbb = resourceManager.aabbb;
 			// Pushed as a Lua boolean value, so later changes on the C# side are not seen through
 			// an older read.
-			LuaDLL.lua_pushboolean(L, b);
+			LuaDLL.lua_pushboolean(L, aabbb);
 			result = 1;
 		}
 		catch (Exception e)
@@ -1091,13 +1091,13 @@ public class ResourceManagerWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
+			int count = LuaDLL.lua_gettop(L);
 			// The function is checked before the count is looked at, so a call with no arguments
 			// fails here with a type error instead of reaching either branch.
 			LuaFunction func = ToLua.CheckLuaFunction(L, 1);
 			// Exactly one argument means a free function; zero arguments has already thrown above,
 			// so the else branch always sees two or more.
-			if (num == 1)
+			if (count == 1)
 			{
 				Delegate d = DelegateTraits<ResourceManager.LoadProgressHandler>.Create(func);
 				ToLua.Push(L, d);
@@ -1105,8 +1105,8 @@ public class ResourceManagerWrap
 			else
 			{
 				LuaTable self = ToLua.CheckLuaTable(L, 2);
-				Delegate d2 = DelegateTraits<ResourceManager.LoadProgressHandler>.Create(func, self);
-				ToLua.Push(L, d2);
+				Delegate d = DelegateTraits<ResourceManager.LoadProgressHandler>.Create(func, self);
+				ToLua.Push(L, d);
 			}
 			// Both branches push exactly one delegate, so the single return count is shared.
 			result = 1;
