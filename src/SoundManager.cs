@@ -21,9 +21,9 @@ public class SoundManager : MonoSingleton<SoundManager>
 
 
     /// <summary>
-    /// Mute counter: the listener stays paused while this is above zero.
+    /// The listener stays paused while this is above zero.
     /// </summary>
-    int index;
+    int muteCounter;
 
     private AudioSource mMainAudioSource;   // 主播放器(背景音)
     
@@ -38,7 +38,7 @@ public class SoundManager : MonoSingleton<SoundManager>
 
     public void Initialize()
     {
-        index = 0;
+        muteCounter = 0;
 
         AddPool(_initCount); // add pool
     }
@@ -69,8 +69,8 @@ public class SoundManager : MonoSingleton<SoundManager>
     /// </summary>
     public void IncrementMuteCounter()
     {
-        index++;
-        if (index > 0)
+        muteCounter++;
+        if (muteCounter > 0)
         {
             AudioListener.pause = true;
         }
@@ -80,8 +80,8 @@ public class SoundManager : MonoSingleton<SoundManager>
     {
         // The counter is not clamped. An unmatched decrement leaves it negative, and the next
         // increment then does not pause.
-        index--;
-        if (index <= 0)
+        muteCounter--;
+        if (muteCounter <= 0)
         {
             AudioListener.pause = false;
         }
